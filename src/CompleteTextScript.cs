@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CompleteTextScript : MonoBehaviour {
+
+	public void ShowText() {
+		GetComponent<Animator>().Play("CompleteTextShow");
+	}
+
+}
