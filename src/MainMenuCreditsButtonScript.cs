@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MainMenuCreditsButtonScript : MonoBehaviour
+{
+    public void OnClick()
+    {
+		GameManager.soundManager.GetComponent<SoundManager>().PlayButton();
+		
+		MapView.ClickCreditsShow();
+	}
+}
