@@ -65,7 +65,7 @@ public static class Scenes
 		GameObject manager = Obj("GameManager", typeof(GameManager));
 		manager.GetComponent<GameManager>().isGame = isGame;
 		if (isGame) manager.AddComponent<BoardManager>();
-		GameObject sound = Obj("SoundManager", typeof(SoundManager), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource));
+		GameObject sound = Obj("SoundManager", typeof(SoundManager), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource));
 		sound.GetComponent<AudioSource>().priority = 129;
 		Obj("LoadingScreenshot", typeof(Canvas), typeof(Animator));
 		Text("LoadingScreenshot/LoadingScreenshotText", "LoadingScreenshotText");

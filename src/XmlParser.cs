@@ -38,6 +38,9 @@ public class XmlParser {
 
 		foreach (XElement el in doc.Root.Elements()) {
 			string type = el.Name.LocalName;
+			if (type == "ground") {
+				continue;
+			}
 			int x = (int)el.Attribute("posx");
 			int y = (int)el.Attribute("posy");
 			string dircol = (string)el.Attribute("dircol");
