@@ -399,6 +399,7 @@ public class MapView : MonoBehaviour
         languageText.SetActive(true);
         // From here on the Click methods respond.
         loadingIsFinished = true;
+        RatePopup.ShowDialog();
     }
 
     IEnumerator ShowMap()
