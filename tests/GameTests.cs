@@ -1,0 +1,193 @@
+using UnityEngine;
+using Xunit;
+
+public class GameTests
+{
+	// Plays level 1 as the tutorial teaches it: right, down, right.
+	static void PlayLevel1()
+	{
+		Host.Swipe(3, 4, "right");
+		Host.Wait(1);
+		Host.Swipe(8, 4, "down");
+		Host.Wait(1);
+		Host.Swipe(8, 2, "right");
+		Host.Wait(1);
+	}
+
+	static void OpenLevel(string level)
+	{
+		PlayerPrefs.SetString("level", level);
+		Application.LoadLevel("GameScene");
+		Host.Wait(1);
+	}
+
+	static Vector3 Chipmunk(int i) { return BoardManager.arrayChipmunksList[i].transform.position; }
+
+	[Fact]
+	public void Level1PlaysFromTheMapToTheCompleteMenuAndNextStartsLevel2WithItsOverlay()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.Start(("comics1shown", 1));
+		Host.Wait(3);
+		Host.Click("MapView/MainMenu/PlayButton");
+		Host.Wait(1);
+		Host.Tap("MapView/Main/Points/Point1/Point");
+		Host.Wait(2);
+		Assert.Equal("GameScene", Application.loadedLevelName);
+		Assert.Contains("sprite Tutorial(Clone) (3.4, 4.4) TutorialSwipeRight", Host.Look());
+		PlayLevel1();
+		Host.Wait(2);
+		string look = Host.Look();
+		Assert.Contains("canvas CompleteMenu(Clone)", look);
+		Assert.Contains("image CompleteMenu(Clone)/Star3 CompleteStarOn", look);
+		Assert.Equal(3, PlayerPrefs.GetInt("level1result"));
+		Assert.Equal("2", PlayerPrefs.GetString("playerProgress"));
+		Host.Click("CompleteMenu/NextButton");
+		Host.Wait(2);
+		Assert.Equal("2", GameManager.levelNumber);
+		Assert.Contains("sprite Tutorial2(Clone)", Host.Look());
+		Assert.DoesNotContain("canvas CompleteMenu(Clone)", Host.Look());
+	}
+
+	[Fact]
+	public void TheTutorialTakesRightDownRightAndIgnoresTheRest()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.Start();
+		Host.Wait(1);
+		OpenLevel("1");
+		Host.Swipe(3, 4, "left");
+		Host.Swipe(3, 4, "up");
+		Host.Swipe(3, 4, "down");
+		Host.Wait(1);
+		Assert.Equal(new Vector3(3, 4, 0), Chipmunk(0));
+		Host.Swipe(3, 4, "right");
+		Host.Wait(1);
+		Assert.Equal(new Vector3(8, 4, 0), Chipmunk(0));
+		Host.Swipe(8, 4, "right");
+		Host.Swipe(8, 4, "up");
+		Host.Wait(1);
+		Assert.Equal(new Vector3(8, 4, 0), Chipmunk(0));
+		Assert.Equal(2, GameManager.tutorialStage);
+		Host.Swipe(8, 4, "down");
+		Host.Wait(1);
+		Assert.Equal(new Vector3(8, 2, 0), Chipmunk(0));
+	}
+
+	[Fact]
+	public void ACompletedLevelGivesStarsByTimeLeftKeepsTheBestAndIsReported()
+	{
+		if (Fresh.Run(this)) return;
+		var printed = Fresh.Start(("playerProgress", "2"));
+		Host.Wait(1);
+		OpenLevel("1");
+		GameManager.myTimer = 30;
+		PlayLevel1();
+		Assert.Equal(2, PlayerPrefs.GetInt("level1result"));
+		Assert.Equal("2", GameManager.levelNumber);
+		Assert.Contains("REPORTING ACHIEVEMENT : ACHIEVEMENT_ID_FIRST_LEVEL", printed.ToString());
+		Host.Click("CompleteMenu/RestartButton");
+		Host.Wait(1);
+		Assert.Equal("1", GameManager.levelNumber);
+		GameManager.myTimer = 10;
+		PlayLevel1();
+		Assert.Equal(1, CompleteMenu.levelResult);
+		Assert.Equal(2, PlayerPrefs.GetInt("level1result"));
+		Host.Click("CompleteMenu/RestartButton");
+		Host.Wait(1);
+		PlayLevel1();
+		Assert.Equal(3, PlayerPrefs.GetInt("level1result"));
+		Assert.Equal("2", PlayerPrefs.GetString("playerProgress"));
+		var hits = Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits;
+		Assert.Contains(hits, h => h.StartsWith("event Level complete | Level 01 | Time spent percent"));
+	}
+
+	[Fact]
+	public void PauseAndEscapeStopAndResumeTheClock()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.Start(("playerProgress", "2"));
+		Host.Wait(1);
+		OpenLevel("1");
+		Host.Click("GameInterface/PauseButton");
+		float paused = GameManager.myTimer;
+		Host.Wait(2);
+		Assert.Equal(paused, GameManager.myTimer);
+		Assert.Contains("canvas PauseMenu(Clone)", Host.Look());
+		Host.Click("PauseMenu/ResumeButton");
+		Host.Wait(2);
+		Assert.Equal(paused - 2, GameManager.myTimer, 1);
+		Host.Key("escape");
+		Host.Wait(1);
+		Assert.Equal(paused - 2, GameManager.myTimer, 1);
+		Host.Key("escape");
+		Host.Wait(1);
+		Assert.Equal(paused - 3, GameManager.myTimer, 1);
+		Assert.DoesNotContain("canvas PauseMenu(Clone)", Host.Look());
+	}
+
+	[Fact]
+	public void RestartFromThePauseMenuRebuildsTheBoardAndTheClock()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.Start(("playerProgress", "2"));
+		Host.Wait(1);
+		OpenLevel("1");
+		Host.Swipe(3, 4, "right");
+		Host.Wait(1);
+		Host.Click("GameInterface/PauseButton");
+		Host.Click("PauseMenu/RestartButton");
+		Host.Wait(1);
+		Assert.Equal(new Vector3(3, 4, 0), Chipmunk(0));
+		Assert.Equal(1, BoardManager.arrayChipmunksList.Count);
+		Assert.Equal(59f, GameManager.myTimer, 0);
+		Assert.Equal(1, PauseButtonScript.state);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void RunningOutOfTimeOpensTheFailMenuCountsTheFailAndRestarts()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.Start(("playerProgress", "2"));
+		Host.Wait(1);
+		OpenLevel("1");
+		GameManager.myTimer = 0.5f;
+		Host.Wait(1);
+		string look = Host.Look();
+		Assert.Contains("canvas FailMenu(Clone)", look);
+		Assert.Equal("FailedGrass", FailMenu.image.GetComponent<UnityEngine.UI.Image>().sprite.name);
+		Assert.Equal(1, PlayerPrefs.GetInt("failCount"));
+		Assert.Contains("event Level fail | Level 01", Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits);
+		Host.Click("FailMenu/RestartButton");
+		Host.Wait(1);
+		Assert.DoesNotContain("canvas FailMenu(Clone)", Host.Look());
+		Assert.Equal(59f, GameManager.myTimer, 0);
+		OpenLevel("31");
+		Assert.Equal("FailedSnow", FailMenu.image.GetComponent<UnityEngine.UI.Image>().sprite.name);
+		OpenLevel("66");
+		Assert.Equal("FailedSand", FailMenu.image.GetComponent<UnityEngine.UI.Image>().sprite.name);
+	}
+
+	[Fact]
+	public void LevelsBuildWithTheirZonesPrefabsAndBlackBordersByAspect()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.Start();
+		Host.Wait(1);
+		OpenLevel("1");
+		Assert.Same(Resources.Load<GameObject>("Prefabs/GrassTiles/9"), GameManager.boardScript.groundPrefabs[8]);
+		Assert.Contains("136 tiles", Host.Look());
+		Assert.Equal(4f, Camera.main.orthographicSize);
+		Screen.width = 1024;
+		Screen.height = 768;
+		OpenLevel("31");
+		Assert.Same(Resources.Load<GameObject>("Prefabs/SnowObjects/Chipmunks/ChipmunkRed"), GameManager.boardScript.chipmunksPrefabs[0]);
+		Assert.Contains("canvas TimeLineSnow(Clone)", Host.Look());
+		Assert.Contains("156 tiles", Host.Look());
+		Assert.Equal(4.875f, Camera.main.orthographicSize);
+		OpenLevel("66");
+		Assert.Same(Resources.Load<GameObject>("Prefabs/SandTiles/1"), GameManager.boardScript.groundPrefabs[0]);
+		Assert.Contains("canvas TimeLineSand(Clone)", Host.Look());
+	}
+}
