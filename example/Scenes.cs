@@ -87,13 +87,13 @@ public static class Scenes
 		Obj("RatePopup", typeof(RatePopup));
 		Obj("MapView", typeof(MapView));
 		Obj("MapView/MainMenu", typeof(Canvas));
-		Obj("MapView/MainMenu/BigLogoImage", typeof(Image), typeof(Animator));
+		Obj("MapView/MainMenu/BigLogoImage", typeof(Image), typeof(Animator)).State("Hidden");
 		Obj("MapView/MainMenu/BigLogoPanel", typeof(Image), typeof(Animator));
-		Button("MapView/MainMenu/PlayButton", typeof(MainMenuPlayButtonScript));
-		Button("MapView/MainMenu/AchievementsButton", typeof(AchievementsButtonScript));
-		Button("MapView/MainMenu/LanguageButton", typeof(MainMenuLanguageButtonScript));
-		Button("MapView/MainMenu/CreditsButton", typeof(MainMenuCreditsButtonScript));
-		Button("MapView/MainMenu/SoundButton", typeof(MainMenuSoundButtonScript));
+		Button("MapView/MainMenu/PlayButton", typeof(MainMenuPlayButtonScript)).State("Hidden");
+		Button("MapView/MainMenu/AchievementsButton", typeof(AchievementsButtonScript)).State("Hidden");
+		Button("MapView/MainMenu/LanguageButton", typeof(MainMenuLanguageButtonScript)).State("Hidden");
+		Button("MapView/MainMenu/CreditsButton", typeof(MainMenuCreditsButtonScript)).State("Hidden");
+		Button("MapView/MainMenu/SoundButton", typeof(MainMenuSoundButtonScript)).State("Hidden");
 		Button("MapView/MainMenu/BackButton", typeof(MainMenuBackButtonScript)).Off();
 		Obj("MapView/MainMenu/Languages").Off();
 		foreach (string language in languages)
