@@ -153,6 +153,7 @@ public static class Scenes
 		Camera(0f, 0f);
 		Common(false);
 		Obj("Comics", typeof(ComicsScript));
+		Obj("Comics/Background", typeof(SpriteRenderer), typeof(Animator), typeof(BlackBackgroundScript));
 		for (int c = 1; c <= 5; c++)
 		{
 			Obj("Comics/Comics" + c).Off();

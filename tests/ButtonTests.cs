@@ -177,4 +177,22 @@ public class ButtonTests
 		Host.Answer("declined");
 		Assert.InRange(PlayerPrefs.GetInt("lastTimeRateDialog"), now, now + 60);
 	}
+
+	[Fact]
+	public void TheComicsBackgroundShowsAndHidesAndSkipAnimationSpeedsTheFrames()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.Start(("comics1shown", 1), ("ShowComicsFromMap", 1));
+		Host.Wait(1);
+		Application.LoadLevel("ComicsScene");
+		Host.Wait(0.1f);
+		BlackBackgroundScript.instance.Show();
+		Assert.Contains("sprite Comics/Background (0, 0) BigLogoPanelShow", Host.Look());
+		BlackBackgroundScript.instance.Hide();
+		Assert.Contains("sprite Comics/Background (0, 0) BigLogoPanelHide", Host.Look());
+		Assert.DoesNotContain("Comics1/Frame2", Host.Look());
+		SkipAnimationScript.SkipAnimation();
+		Host.Wait(0.5f);
+		Assert.Contains("sprite Comics/Comics1/Frame3", Host.Look());
+	}
 }

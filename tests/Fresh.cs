@@ -40,6 +40,7 @@ public static class Fresh
 	{
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);
+		UnityEngine.PlayerPrefs.SetString("language", "english");
 		foreach (var (key, value) in prefs)
 		{
 			if (value is int i) UnityEngine.PlayerPrefs.SetInt(key, i);

@@ -114,6 +114,7 @@ public class GameTests
 		Host.Wait(2);
 		Assert.Equal(paused, GameManager.myTimer);
 		Assert.Contains("canvas PauseMenu(Clone)", Host.Look());
+		Assert.Contains("text PauseMenu(Clone)/LevelNumberText: Level 1", Host.Look());
 		Host.Click("PauseMenu/ResumeButton");
 		Host.Wait(2);
 		Assert.Equal(paused - 2, GameManager.myTimer, 1);
@@ -149,7 +150,7 @@ public class GameTests
 	public void RunningOutOfTimeOpensTheFailMenuCountsTheFailAndRestarts()
 	{
 		if (Fresh.Run(this)) return;
-		Fresh.Start(("playerProgress", "2"));
+		var printed = Fresh.Start(("playerProgress", "2"), ("failCount", 29));
 		Host.Wait(1);
 		OpenLevel("1");
 		GameManager.myTimer = 0.5f;
@@ -157,7 +158,8 @@ public class GameTests
 		string look = Host.Look();
 		Assert.Contains("canvas FailMenu(Clone)", look);
 		Assert.Equal("FailedGrass", FailMenu.image.GetComponent<UnityEngine.UI.Image>().sprite.name);
-		Assert.Equal(1, PlayerPrefs.GetInt("failCount"));
+		Assert.Equal(30, PlayerPrefs.GetInt("failCount"));
+		Assert.Contains("REPORTING ACHIEVEMENT : YOUR_FAIL_30_ACHIEVEMENT_ID", printed.ToString());
 		Assert.Contains("event Level fail | Level 01", Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits);
 		Host.Click("FailMenu/RestartButton");
 		Host.Wait(1);
