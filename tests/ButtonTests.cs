@@ -10,9 +10,9 @@ public class ButtonTests
 		return new[] { MapView.languageText, MapView.totalStarsText, MapView.loadingScreenshotText, MapView.programmingTextTitle, MapView.programmingText, MapView.artTextTitle, MapView.artText1, MapView.artText2, MapView.soundTextTitle, MapView.specialThanksTextTitle, MapView.specialThanksText1, MapView.specialThanksText2, MapView.roadClosedText1, MapView.roadClosedText2 };
 	}
 
-	static void OpenLevel1()
+	static void OpenLevel(string level)
 	{
-		PlayerPrefs.SetString("level", "1");
+		PlayerPrefs.SetString("level", level);
 		Application.LoadLevel("GameScene");
 		Host.Wait(1);
 	}
@@ -72,7 +72,7 @@ public class ButtonTests
 		if (Fresh.Run(this)) return;
 		var printed = Fresh.Start(("playerProgress", "2"));
 		Host.Wait(1);
-		OpenLevel1();
+		OpenLevel("1");
 		Host.Click("GameInterface/PauseButton");
 		Assert.Contains("image PauseMenu(Clone)/Timer Timer", Host.Look());
 		Host.Click("PauseMenu/Timer");
@@ -92,7 +92,7 @@ public class ButtonTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("playerProgress", "2"));
 		Host.Wait(1);
-		OpenLevel1();
+		OpenLevel("1");
 		Host.Click("GameInterface/PauseButton");
 		Host.Click("PauseMenu/HomeButton");
 		Host.Wait(2);
@@ -121,6 +121,28 @@ public class ButtonTests
 		Host.Wait(2);
 		Assert.Equal("GameScene", Application.loadedLevelName);
 		Assert.Equal("1", GameManager.levelNumber);
+	}
+
+	[Fact]
+	public void NextAfterLevel7ShowsComic2AndThenLevel8()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.Start(("playerProgress", "7"));
+		Host.Wait(1);
+		OpenLevel("7");
+		Host.Swipe(2, 2, "up");
+		Host.Wait(2);
+		Host.Swipe(2, 7, "right");
+		Host.Wait(2);
+		Host.Click("CompleteMenu/NextButton");
+		Host.Wait(1);
+		Assert.Equal("ComicsScene", Application.loadedLevelName);
+		Assert.Contains("sprite Comics/Comics2/Frame1", Host.Look());
+		Assert.True(PlayerPrefs.HasKey("comics2shown"));
+		Host.Click("Comics/Interface/ContinueButton");
+		Host.Wait(2);
+		Assert.Equal("GameScene", Application.loadedLevelName);
+		Assert.Equal("8", GameManager.levelNumber);
 	}
 
 	[Fact]

@@ -14,7 +14,7 @@ public static class Fresh
 	static readonly string[] own = { "Game", "Stubs", "Example", "Tests" };
 
 	// In the default context: runs the calling test again in a new context and returns true.
-	public static bool Run(object test, [CallerMemberName] string method = null)
+	public static bool Run(object test, object[] arguments = null, [CallerMemberName] string method = null)
 	{
 		if (AssemblyLoadContext.GetLoadContext(typeof(Fresh).Assembly) != AssemblyLoadContext.Default) return false;
 		Assembly tests = new Context().LoadFromAssemblyName(new AssemblyName("Tests"));
@@ -22,7 +22,7 @@ public static class Fresh
 		TextWriter output = Console.Out;
 		try
 		{
-			type.GetMethod(method).Invoke(Activator.CreateInstance(type), null);
+			type.GetMethod(method).Invoke(Activator.CreateInstance(type), arguments);
 		}
 		catch (TargetInvocationException e)
 		{

@@ -192,4 +192,73 @@ public class GameTests
 		Assert.Same(Resources.Load<GameObject>("Prefabs/SandTiles/1"), GameManager.boardScript.groundPrefabs[0]);
 		Assert.Contains("canvas TimeLineSand(Clone)", Host.Look());
 	}
+
+	static SwipeManagerMouse ChipmunkAt(Vector3 cell)
+	{
+		for (int i = 0; i < BoardManager.boardHolder.childCount; i++)
+		{
+			SwipeManagerMouse chipmunk = BoardManager.boardHolder.GetChild(i).GetComponent<SwipeManagerMouse>();
+			if (chipmunk != null && chipmunk.transform.position == cell) return chipmunk;
+		}
+		return null;
+	}
+
+	static void Play(string moves)
+	{
+		foreach (string move in moves.Split(';'))
+		{
+			string[] m = move.Trim().Split(' ');
+			Host.Swipe(int.Parse(m[0]), int.Parse(m[1]), m[2]);
+			Host.Wait(2);
+			Vector3 end = new Vector3(int.Parse(m[3]), int.Parse(m[4]), 0);
+			SwipeManagerMouse chipmunk = ChipmunkAt(end);
+			Assert.True(chipmunk != null, "no chipmunk at " + end + " after " + move);
+			Assert.Equal(m.Length > 5, chipmunk.isWaiting);
+		}
+	}
+
+	[Theory]
+	[InlineData("2", "3 2 up 3 7; 3 7 right 10 2")]
+	[InlineData("3", "2 7 down 2 2; 2 2 right 12 6")]
+	[InlineData("4", "2 2 up 2 7; 2 7 right 12 7")]
+	[InlineData("5", "2 5 right 10 4; 10 4 up 4 2")]
+	[InlineData("6", "2 7 down 2 2; 2 2 up 2 7; 2 7 right 12 7")]
+	[InlineData("7", "2 2 up 2 7; 2 7 right 8 7")]
+	[InlineData("8", "2 4 right 6 4 waits; 6 5 right 7 4")]
+	public void EachBoardRuleMovesTheChipmunksToTheirHouses(string level, string moves)
+	{
+		if (Fresh.Run(this, new object[] { level, moves })) return;
+		Fresh.Start(("playerProgress", "50"));
+		Host.Wait(1);
+		OpenLevel(level);
+		Play(moves);
+		if (level == "8") Assert.NotNull(ChipmunkAt(new Vector3(6, 7, 0)));
+		Assert.True(BoardManager.completeMenu.GetComponent<Canvas>().enabled);
+	}
+
+	[Fact]
+	public void NextRestartsInPlaceForAnOrdinaryLevelAndReloadsAt31()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.Start(("playerProgress", "50"), ("comics3shown", 1));
+		Host.Wait(1);
+		OpenLevel("2");
+		GameManager manager = GameManager.boardScript.GetComponent<GameManager>();
+		Play("3 2 up 3 7; 3 7 right 10 2");
+		Host.Click("CompleteMenu/NextButton");
+		Host.Wait(2);
+		Assert.Equal("3", GameManager.levelNumber);
+		Assert.True(manager == GameManager.boardScript.GetComponent<GameManager>());
+		Assert.True(BoardManager.arrayChipmunksList[0].transform.position == new Vector3(2, 7, 0));
+		OpenLevel("30");
+		Play("3 5 right 8 5; 8 5 up 8 6; 8 6 right 10 6; 9 4 left 2 4; 2 4 up 2 5; 2 5 right 8 2");
+		manager = GameManager.boardScript.GetComponent<GameManager>();
+		Host.Click("CompleteMenu/NextButton");
+		for (int frame = 0; frame < 60 && Application.loadedLevelName == "GameScene"; frame++) Engine.Frame();
+		Assert.Equal("LoadingScene", Application.loadedLevelName);
+		Host.Wait(2);
+		Assert.Equal("GameScene", Application.loadedLevelName);
+		Assert.Equal("31", GameManager.levelNumber);
+		Assert.False(manager == GameManager.boardScript.GetComponent<GameManager>());
+	}
 }
