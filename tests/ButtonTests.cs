@@ -10,13 +10,6 @@ public class ButtonTests
 		return new[] { MapView.languageText, MapView.totalStarsText, MapView.loadingScreenshotText, MapView.programmingTextTitle, MapView.programmingText, MapView.artTextTitle, MapView.artText1, MapView.artText2, MapView.soundTextTitle, MapView.specialThanksTextTitle, MapView.specialThanksText1, MapView.specialThanksText2, MapView.roadClosedText1, MapView.roadClosedText2 };
 	}
 
-	static void OpenLevel(string level)
-	{
-		PlayerPrefs.SetString("level", level);
-		Application.LoadLevel("GameScene");
-		Host.Wait(1);
-	}
-
 	[Fact]
 	public void CreditsOpenAndClose()
 	{
@@ -72,7 +65,7 @@ public class ButtonTests
 		if (Fresh.Run(this)) return;
 		var printed = Fresh.Start(("playerProgress", "2"));
 		Host.Wait(1);
-		OpenLevel("1");
+		Fresh.OpenLevel("1");
 		Host.Click("GameInterface/PauseButton");
 		Assert.Contains("image PauseMenu(Clone)/Timer Timer", Host.Look());
 		Host.Click("PauseMenu/Timer");
@@ -92,7 +85,7 @@ public class ButtonTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("playerProgress", "2"));
 		Host.Wait(1);
-		OpenLevel("1");
+		Fresh.OpenLevel("1");
 		Host.Click("GameInterface/PauseButton");
 		Host.Click("PauseMenu/HomeButton");
 		Host.Wait(2);
@@ -129,7 +122,7 @@ public class ButtonTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("playerProgress", "7"));
 		Host.Wait(1);
-		OpenLevel("7");
+		Fresh.OpenLevel("7");
 		Host.Swipe(2, 2, "up");
 		Host.Wait(2);
 		Host.Swipe(2, 7, "right");

@@ -50,6 +50,14 @@ public static class Fresh
 		return printed;
 	}
 
+	// Opens the level's game scene straight away, as the loading scene would.
+	public static void OpenLevel(string level)
+	{
+		UnityEngine.PlayerPrefs.SetString("level", level);
+		UnityEngine.Application.LoadLevel("GameScene");
+		Host.Wait(1);
+	}
+
 	class Context : AssemblyLoadContext
 	{
 		public Context() : base(isCollectible: true) { }

@@ -14,13 +14,6 @@ public class GameTests
 		Host.Wait(1);
 	}
 
-	static void OpenLevel(string level)
-	{
-		PlayerPrefs.SetString("level", level);
-		Application.LoadLevel("GameScene");
-		Host.Wait(1);
-	}
-
 	static Vector3 Chipmunk(int i) { return BoardManager.arrayChipmunksList[i].transform.position; }
 
 	[Fact]
@@ -55,7 +48,7 @@ public class GameTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start();
 		Host.Wait(1);
-		OpenLevel("1");
+		Fresh.OpenLevel("1");
 		Host.Swipe(3, 4, "left");
 		Host.Swipe(3, 4, "up");
 		Host.Swipe(3, 4, "down");
@@ -80,7 +73,7 @@ public class GameTests
 		if (Fresh.Run(this)) return;
 		var printed = Fresh.Start(("playerProgress", "2"));
 		Host.Wait(1);
-		OpenLevel("1");
+		Fresh.OpenLevel("1");
 		GameManager.myTimer = 30;
 		PlayLevel1();
 		Assert.Equal(2, PlayerPrefs.GetInt("level1result"));
@@ -108,7 +101,7 @@ public class GameTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("playerProgress", "2"));
 		Host.Wait(1);
-		OpenLevel("1");
+		Fresh.OpenLevel("1");
 		Host.Click("GameInterface/PauseButton");
 		float paused = GameManager.myTimer;
 		Host.Wait(2);
@@ -133,7 +126,7 @@ public class GameTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("playerProgress", "2"));
 		Host.Wait(1);
-		OpenLevel("1");
+		Fresh.OpenLevel("1");
 		Host.Swipe(3, 4, "right");
 		Host.Wait(1);
 		Host.Click("GameInterface/PauseButton");
@@ -152,7 +145,7 @@ public class GameTests
 		if (Fresh.Run(this)) return;
 		var printed = Fresh.Start(("playerProgress", "2"), ("failCount", 29));
 		Host.Wait(1);
-		OpenLevel("1");
+		Fresh.OpenLevel("1");
 		GameManager.myTimer = 0.5f;
 		Host.Wait(1);
 		string look = Host.Look();
@@ -165,9 +158,9 @@ public class GameTests
 		Host.Wait(1);
 		Assert.DoesNotContain("canvas FailMenu(Clone)", Host.Look());
 		Assert.Equal(59f, GameManager.myTimer, 0);
-		OpenLevel("31");
+		Fresh.OpenLevel("31");
 		Assert.Equal("FailedSnow", FailMenu.image.GetComponent<UnityEngine.UI.Image>().sprite.name);
-		OpenLevel("66");
+		Fresh.OpenLevel("66");
 		Assert.Equal("FailedSand", FailMenu.image.GetComponent<UnityEngine.UI.Image>().sprite.name);
 	}
 
@@ -177,18 +170,18 @@ public class GameTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start();
 		Host.Wait(1);
-		OpenLevel("1");
+		Fresh.OpenLevel("1");
 		Assert.Same(Resources.Load<GameObject>("Prefabs/GrassTiles/9"), GameManager.boardScript.groundPrefabs[8]);
 		Assert.Contains("136 tiles", Host.Look());
 		Assert.Equal(4f, Camera.main.orthographicSize);
 		Screen.width = 1024;
 		Screen.height = 768;
-		OpenLevel("31");
+		Fresh.OpenLevel("31");
 		Assert.Same(Resources.Load<GameObject>("Prefabs/SnowObjects/Chipmunks/ChipmunkRed"), GameManager.boardScript.chipmunksPrefabs[0]);
 		Assert.Contains("canvas TimeLineSnow(Clone)", Host.Look());
 		Assert.Contains("156 tiles", Host.Look());
 		Assert.Equal(4.875f, Camera.main.orthographicSize);
-		OpenLevel("66");
+		Fresh.OpenLevel("66");
 		Assert.Same(Resources.Load<GameObject>("Prefabs/SandTiles/1"), GameManager.boardScript.groundPrefabs[0]);
 		Assert.Contains("canvas TimeLineSand(Clone)", Host.Look());
 	}
@@ -230,7 +223,7 @@ public class GameTests
 		if (Fresh.Run(this, new object[] { level, moves })) return;
 		Fresh.Start(("playerProgress", "50"));
 		Host.Wait(1);
-		OpenLevel(level);
+		Fresh.OpenLevel(level);
 		Play(moves);
 		if (level == "8") Assert.NotNull(ChipmunkAt(new Vector3(6, 7, 0)));
 		Assert.True(BoardManager.completeMenu.GetComponent<Canvas>().enabled);
@@ -242,7 +235,7 @@ public class GameTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("playerProgress", "50"), ("comics3shown", 1));
 		Host.Wait(1);
-		OpenLevel("2");
+		Fresh.OpenLevel("2");
 		GameManager manager = GameManager.boardScript.GetComponent<GameManager>();
 		Play("3 2 up 3 7; 3 7 right 10 2");
 		Host.Click("CompleteMenu/NextButton");
@@ -250,7 +243,7 @@ public class GameTests
 		Assert.Equal("3", GameManager.levelNumber);
 		Assert.True(manager == GameManager.boardScript.GetComponent<GameManager>());
 		Assert.True(BoardManager.arrayChipmunksList[0].transform.position == new Vector3(2, 7, 0));
-		OpenLevel("30");
+		Fresh.OpenLevel("30");
 		Play("3 5 right 8 5; 8 5 up 8 6; 8 6 right 10 6; 9 4 left 2 4; 2 4 up 2 5; 2 5 right 8 2");
 		manager = GameManager.boardScript.GetComponent<GameManager>();
 		Host.Click("CompleteMenu/NextButton");
