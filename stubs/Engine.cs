@@ -222,11 +222,6 @@ namespace UnityEngine
 			}
 			return StartCoroutine(result as IEnumerator);
 		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.coroutines.RemoveAll(c => c.owner == this);
-		}
 	}
 
 	public class YieldInstruction { }
@@ -246,11 +241,7 @@ namespace UnityEngine
 		internal float resumeTime;
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return Application.loadedLevelName == scene; } }
-		internal string scene;
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public class Transform : Component
 	{

@@ -78,7 +78,7 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			LoadLevel(name);
-			return new AsyncOperation { scene = name };
+			return new AsyncOperation();
 		}
 
 		public static void Quit()

@@ -33,11 +33,8 @@ namespace UnityEngine
 
 		private class LocalUser : ILocalUser
 		{
-			public bool authenticated { get; private set; }
-
 			public void Authenticate(Action<bool> callback)
 			{
-				authenticated = true;
 				Engine.Callback(() => callback(true));
 			}
 
@@ -56,7 +53,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
 

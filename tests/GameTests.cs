@@ -140,7 +140,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void RunningOutOfTimeOpensTheFailMenuCountsTheFailAndRestarts()
+	public void RunningOutOfTimeOpensTheFailMenuCountsTheFailAndARewardDoublesTheRestart()
 	{
 		if (Fresh.Run(this)) return;
 		var printed = Fresh.Start(("playerProgress", "2"), ("failCount", 29));
@@ -154,10 +154,12 @@ public class GameTests
 		Assert.Equal(30, PlayerPrefs.GetInt("failCount"));
 		Assert.Contains("REPORTING ACHIEVEMENT : YOUR_FAIL_30_ACHIEVEMENT_ID", printed.ToString());
 		Assert.Contains("event Level fail | Level 01", Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits);
+		Host.Click("FailMenu/Timer");
+		Assert.Contains("image FailMenu(Clone)/Timer Rewarded", Host.Look());
 		Host.Click("FailMenu/RestartButton");
 		Host.Wait(1);
 		Assert.DoesNotContain("canvas FailMenu(Clone)", Host.Look());
-		Assert.Equal(59f, GameManager.myTimer, 0);
+		Assert.Equal(119f, GameManager.myTimer, 0);
 		Fresh.OpenLevel("31");
 		Assert.Equal("FailedSnow", FailMenu.image.GetComponent<UnityEngine.UI.Image>().sprite.name);
 		Fresh.OpenLevel("66");
