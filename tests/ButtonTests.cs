@@ -56,7 +56,7 @@ public class ButtonTests
 		for (int i = 0; i < before.Length; i++) Assert.NotEqual(before[i], after[i]);
 		Assert.Equal("Deutsch", MapView.languageText.GetComponent<Text>().text);
 		Assert.Equal("german", PlayerPrefs.GetString("language"));
-		Assert.Contains("event Language change | german", Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits);
+		Assert.Contains("event Language change | german", Fresh.Hits);
 	}
 
 	[Fact]
@@ -101,9 +101,7 @@ public class ButtonTests
 	{
 		if (Fresh.Run(this)) return;
 		var printed = Fresh.Start();
-		Host.Wait(3);
-		Host.Click("MapView/MainMenu/PlayButton");
-		Host.Wait(1);
+		Fresh.OpenMap();
 		Host.Tap("MapView/Main/Points/Point1/Point");
 		Host.Wait(4);
 		Assert.Equal("ComicsScene", Application.loadedLevelName);
@@ -143,9 +141,7 @@ public class ButtonTests
 	{
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("comics1shown", 1));
-		Host.Wait(3);
-		Host.Click("MapView/MainMenu/PlayButton");
-		Host.Wait(1);
+		Fresh.OpenMap();
 		Host.Tap("MapView/Main/Comics2");
 		Assert.Equal("MapScene", Application.loadedLevelName);
 		Host.Tap("MapView/Main/Comics1");
@@ -176,7 +172,7 @@ public class ButtonTests
 		Host.Answer("no");
 		Assert.Equal(0, PlayerPrefs.GetInt("playerLikeGame"));
 		Assert.False(NativeDialogs.IsOpen);
-		var hits = Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits;
+		var hits = Fresh.Hits;
 		Assert.Equal(new[] { "event Like the game? | Yes", "event Like the game? | No" }, hits.FindAll(h => h.StartsWith("event Like")));
 
 		int now = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;

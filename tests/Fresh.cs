@@ -50,6 +50,19 @@ public static class Fresh
 		return printed;
 	}
 
+	// Waits for the main menu and opens the map, as Play does.
+	public static void OpenMap()
+	{
+		Host.Wait(3);
+		Host.Click("MapView/MainMenu/PlayButton");
+		Host.Wait(1);
+	}
+
+	public static System.Collections.Generic.List<string> Hits
+	{
+		get { return Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits; }
+	}
+
 	// Opens the level's game scene straight away, as the loading scene would.
 	public static void OpenLevel(string level)
 	{

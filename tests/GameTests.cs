@@ -21,9 +21,7 @@ public class GameTests
 	{
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("comics1shown", 1));
-		Host.Wait(3);
-		Host.Click("MapView/MainMenu/PlayButton");
-		Host.Wait(1);
+		Fresh.OpenMap();
 		Host.Tap("MapView/Main/Points/Point1/Point");
 		Host.Wait(2);
 		Assert.Equal("GameScene", Application.loadedLevelName);
@@ -91,7 +89,7 @@ public class GameTests
 		PlayLevel1();
 		Assert.Equal(3, PlayerPrefs.GetInt("level1result"));
 		Assert.Equal("2", PlayerPrefs.GetString("playerProgress"));
-		var hits = Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits;
+		var hits = Fresh.Hits;
 		Assert.Contains(hits, h => h.StartsWith("event Level complete | Level 01 | Time spent percent"));
 	}
 
@@ -153,7 +151,7 @@ public class GameTests
 		Assert.Equal("FailedGrass", FailMenu.image.GetComponent<UnityEngine.UI.Image>().sprite.name);
 		Assert.Equal(30, PlayerPrefs.GetInt("failCount"));
 		Assert.Contains("REPORTING ACHIEVEMENT : YOUR_FAIL_30_ACHIEVEMENT_ID", printed.ToString());
-		Assert.Contains("event Level fail | Level 01", Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits);
+		Assert.Contains("event Level fail | Level 01", Fresh.Hits);
 		Host.Click("FailMenu/Timer");
 		Assert.Contains("image FailMenu(Clone)/Timer Rewarded", Host.Look());
 		Host.Click("FailMenu/RestartButton");

@@ -22,9 +22,7 @@ public class MapTests
 	{
 		if (Fresh.Run(this)) return;
 		Fresh.Start();
-		Host.Wait(3);
-		Host.Click("MapView/MainMenu/PlayButton");
-		Host.Wait(1);
+		Fresh.OpenMap();
 		Assert.Equal("map", MapView.activeScreen);
 		Assert.Contains("canvas MapView/MapSymbols", Host.Look());
 		Host.Click("MapView/MainMenu/BackButton");
@@ -101,9 +99,7 @@ public class MapTests
 	{
 		if (Fresh.Run(this)) return;
 		Fresh.Start();
-		Host.Wait(3);
-		Host.Click("MapView/MainMenu/PlayButton");
-		Host.Wait(1);
+		Fresh.OpenMap();
 		Host.Drag(-300, 0);
 		Assert.True(Camera.main.transform.position.x > 0);
 		Host.Drag(100000, 100000);
@@ -116,7 +112,7 @@ public class MapTests
 		Host.Pinch(300);
 		Host.Pinch(300);
 		Assert.Equal(10.8f, Camera.main.orthographicSize);
-		var hits = Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits;
+		var hits = Fresh.Hits;
 		Assert.Single(hits, h => h.StartsWith("event Camera zoom"));
 	}
 
@@ -126,7 +122,7 @@ public class MapTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("playerProgress", "two"));
 		Host.Wait(3);
-		var hits = Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits;
+		var hits = Fresh.Hits;
 		Assert.Contains(hits, h => h.StartsWith("exception non-fatal | MapScene | FormatException"));
 	}
 }
