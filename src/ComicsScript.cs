@@ -35,6 +35,7 @@ public class ComicsScript : MonoBehaviour {
 		PlayerPrefs.SetInt ("comics" + comicsNumber + "shown", 1);
 		comics = transform.Find ("Comics" + comicsNumber).gameObject;
 		comics.SetActive (true);
+		BlackBackgroundScript.instance.Show ();
 		StartCoroutine ("ShowFrames");
 	}
 
@@ -46,8 +47,18 @@ public class ComicsScript : MonoBehaviour {
 		}
 	}
 
+	// A tap while frames remain plays the rest fivefold fast.
+	void OnMouseUp () {
+		if (!comics.transform.GetChild (comics.transform.childCount - 1).gameObject.activeSelf) {
+			SkipAnimationScript.SkipAnimation ();
+		}
+	}
+
 	public void ClickContinue () {
 		GameManager.soundManager.GetComponent<SoundManager> ().PlayButton ();
+		BlackBackgroundScript.instance.Hide ();
+		// A skip leaves timeScale at 5, and it outlives the scene.
+		Time.timeScale = 1;
 
 		if (fromMap) {
 			PlayerPrefs.SetInt ("ToMapFromGame", 1);

@@ -12,10 +12,6 @@ public class HomeButtonScript : MonoBehaviour
 	
 	IEnumerator ToMapCoroutine()
 	{
-		// Time and the pause state are put back, since both are static and outlive the scene.
-		Time.timeScale = 1;
-		PauseButtonScript.state = 1;
-		GameManager.gameIsPaused = false;
 		// MapView opens on the map screen, not on the main menu.
 		PlayerPrefs.SetInt("ToMapFromGame", 1);
 		
@@ -26,8 +22,18 @@ public class HomeButtonScript : MonoBehaviour
 			yield return null;
 		} while (!GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadingScreenshotShow"));
 		
-		yield return new WaitForSeconds(GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
+		// Real time, so the wait ends while Time.timeScale is still 0 from the pause menu.
+		float time = GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
+		float start = Time.realtimeSinceStartup;
+		while (Time.realtimeSinceStartup < start + time)
+		{
+			yield return null;
+		}
 		
+		// Time and the pause state are put back only now, since both are static and outlive the scene.
+		Time.timeScale = 1;
+		PauseButtonScript.state = 1;
+		GameManager.gameIsPaused = false;
 		PlayerPrefs.SetString("LoadingScene", "MapScene");
 		Application.LoadLevel("LoadingScene");
 	}

@@ -408,6 +408,7 @@ public class MapView : MonoBehaviour
         mapSymbols.SetActive(true);
         languageText.SetActive(false);
         languagesButtons.SetActive(false);
+        soundButton.SetActive(true);
         languageButtonsVisible = false;
         activeScreen = "map";
 

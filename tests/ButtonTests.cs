@@ -57,6 +57,12 @@ public class ButtonTests
 		Assert.Equal("Deutsch", MapView.languageText.GetComponent<Text>().text);
 		Assert.Equal("german", PlayerPrefs.GetString("language"));
 		Assert.Contains("event Language change | german", Fresh.Hits);
+		// Play with the list open, then Back: the sound button is shown again.
+		Host.Click("MapView/MainMenu/PlayButton");
+		Host.Wait(2);
+		Host.Click("MapView/MainMenu/BackButton");
+		Host.Wait(2);
+		Assert.True(MapView.soundButton.activeSelf);
 	}
 
 	[Fact]
@@ -190,20 +196,23 @@ public class ButtonTests
 	}
 
 	[Fact]
-	public void TheComicsBackgroundShowsAndHidesAndSkipAnimationSpeedsTheFrames()
+	public void AComicShowsTheBackgroundATapSkipsItsFramesAndContinueRestoresTime()
 	{
 		if (Fresh.Run(this)) return;
-		Fresh.Start(("comics1shown", 1), ("ShowComicsFromMap", 1));
+		Fresh.Start(("playerProgress", "8"), ("comics1shown", 1), ("level1result", 3));
+		Fresh.OpenMap();
+		Host.Tap("MapView/Main/Points/Point8/Point");
 		Host.Wait(1);
-		Application.LoadLevel("ComicsScene");
-		Host.Wait(0.1f);
-		BlackBackgroundScript.instance.Show();
 		Assert.Contains("sprite Comics/Background (0, 0) BigLogoPanelShow", Host.Look());
-		BlackBackgroundScript.instance.Hide();
-		Assert.Contains("sprite Comics/Background (0, 0) BigLogoPanelHide", Host.Look());
-		Assert.DoesNotContain("Comics1/Frame2", Host.Look());
-		SkipAnimationScript.SkipAnimation();
-		Host.Wait(0.5f);
-		Assert.Contains("sprite Comics/Comics1/Frame3", Host.Look());
+		Assert.DoesNotContain("Comics2/Frame2", Host.Look());
+		Host.Tap("Comics");
+		Host.Wait(0.6f);
+		Assert.Contains("sprite Comics/Comics2/Frame3", Host.Look());
+		Animator background = Host.Find("Comics/Background").GetComponent<Animator>();
+		Host.Click("Comics/Interface/ContinueButton");
+		Assert.Equal("BigLogoPanelHide", background.state);
+		Host.Wait(2);
+		Assert.Equal("8", GameManager.levelNumber);
+		Assert.Equal(1f, Time.timeScale);
 	}
 }
