@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.IO;
-using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 

@@ -83,8 +83,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get { return activeSelfValue; } }
@@ -156,8 +154,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		internal override bool IsDead { get { return destroyed || gameObject == null; } }
 
@@ -259,7 +255,7 @@ namespace UnityEngine
 			set { local = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+		public Transform parent { get { return parentTransform; } }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 

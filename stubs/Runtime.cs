@@ -8,11 +8,11 @@ namespace UnityEngine
 {
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
-	public enum SystemLanguage { Arabic, Chinese, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Unknown }
+	public enum SystemLanguage { Arabic, Chinese, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish }
 
 	// Simulated time: each frame adds 1/60 s, scaled by timeScale except for realtimeSinceStartup.
 	public static class Time
@@ -188,7 +188,6 @@ namespace UnityEngine
 
 		public static void DeleteKey(string key) { values.Remove(key); }
 
-		public static void DeleteAll() { values.Clear(); }
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{

@@ -69,9 +69,7 @@ public class ButtonTests
 	public void ARewardFromThePauseMenuShowsTheRewardedTimerAndDoublesTheNextTry()
 	{
 		if (Fresh.Run(this)) return;
-		var printed = Fresh.Start(("playerProgress", "2"));
-		Host.Wait(1);
-		Fresh.OpenLevel("1");
+		var printed = Fresh.StartLevel("1", ("playerProgress", "2"));
 		Host.Click("GameInterface/PauseButton");
 		Assert.Contains("image PauseMenu(Clone)/Timer Timer", Host.Look());
 		Host.Click("PauseMenu/Timer");
@@ -89,9 +87,7 @@ public class ButtonTests
 	public void HomeFromThePauseMenuOpensTheMapScreen()
 	{
 		if (Fresh.Run(this)) return;
-		Fresh.Start(("playerProgress", "2"));
-		Host.Wait(1);
-		Fresh.OpenLevel("1");
+		Fresh.StartLevel("1", ("playerProgress", "2"));
 		Host.Click("GameInterface/PauseButton");
 		Host.Click("PauseMenu/HomeButton");
 		Host.Wait(2);
@@ -124,13 +120,8 @@ public class ButtonTests
 	public void NextAfterLevel7ShowsComic2AndThenLevel8()
 	{
 		if (Fresh.Run(this)) return;
-		Fresh.Start(("playerProgress", "7"));
-		Host.Wait(1);
-		Fresh.OpenLevel("7");
-		Host.Swipe(2, 2, "up");
-		Host.Wait(2);
-		Host.Swipe(2, 7, "right");
-		Host.Wait(2);
+		Fresh.StartLevel("7", ("playerProgress", "7"));
+		Fresh.Play(Fresh.Moves["7"]);
 		Host.Click("CompleteMenu/NextButton");
 		Host.Wait(1);
 		Assert.Equal("ComicsScene", Application.loadedLevelName);

@@ -1,10 +1,12 @@
 // Runs each test in a fresh load of the game, the stand-ins and the example, so that their statics start anew.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -40,11 +42,11 @@ public static class Fresh
 	{
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);
-		UnityEngine.PlayerPrefs.SetString("language", "english");
+		PlayerPrefs.SetString("language", "english");
 		foreach (var (key, value) in prefs)
 		{
-			if (value is int i) UnityEngine.PlayerPrefs.SetInt(key, i);
-			else UnityEngine.PlayerPrefs.SetString(key, (string)value);
+			if (value is int i) PlayerPrefs.SetInt(key, i);
+			else PlayerPrefs.SetString(key, (string)value);
 		}
 		Host.Start(null);
 		return printed;
@@ -58,7 +60,7 @@ public static class Fresh
 		Host.Wait(1);
 	}
 
-	public static System.Collections.Generic.List<string> Hits
+	public static List<string> Hits
 	{
 		get { return Host.Find("AnalyticsManager").GetComponent<GoogleAnalyticsV3>().hits; }
 	}
@@ -66,9 +68,57 @@ public static class Fresh
 	// Opens the level's game scene straight away, as the loading scene would.
 	public static void OpenLevel(string level)
 	{
-		UnityEngine.PlayerPrefs.SetString("level", level);
-		UnityEngine.Application.LoadLevel("GameScene");
+		PlayerPrefs.SetString("level", level);
+		Application.LoadLevel("GameScene");
 		Host.Wait(1);
+	}
+
+	// Starts the game with these saved values and opens the level.
+	public static StringWriter StartLevel(string level, params (string key, object value)[] prefs)
+	{
+		StringWriter printed = Start(prefs);
+		Host.Wait(1);
+		OpenLevel(level);
+		return printed;
+	}
+
+	// Each level's solution: swipes "x y direction" at a chipmunk's cell, each with the cell "x y"
+	// where a chipmunk then stands, and "waits" when it waits there.
+	public static readonly Dictionary<string, string> Moves = new Dictionary<string, string>
+	{
+		{ "1", "3 4 right 8 4; 8 4 down 8 2; 8 2 right 12 2" },
+		{ "2", "3 2 up 3 7; 3 7 right 10 2" },
+		{ "3", "2 7 down 2 2; 2 2 right 12 6" },
+		{ "4", "2 2 up 2 7; 2 7 right 12 7" },
+		{ "5", "2 5 right 10 4; 10 4 up 4 2" },
+		{ "6", "2 7 down 2 2; 2 2 up 2 7; 2 7 right 12 7" },
+		{ "7", "2 2 up 2 7; 2 7 right 8 7" },
+		{ "8", "2 4 right 6 4 waits; 6 5 right 7 4" },
+		{ "30", "3 5 right 8 5; 8 5 up 8 6; 8 6 right 10 6; 9 4 left 2 4; 2 4 up 2 5; 2 5 right 8 2" },
+	};
+
+	public static SwipeManagerMouse ChipmunkAt(Vector3 cell)
+	{
+		for (int i = 0; i < BoardManager.boardHolder.childCount; i++)
+		{
+			SwipeManagerMouse chipmunk = BoardManager.boardHolder.GetChild(i).GetComponent<SwipeManagerMouse>();
+			if (chipmunk != null && chipmunk.transform.position == cell) return chipmunk;
+		}
+		return null;
+	}
+
+	public static void Play(string moves)
+	{
+		foreach (string move in moves.Split(';'))
+		{
+			string[] m = move.Trim().Split(' ');
+			Host.Swipe(int.Parse(m[0]), int.Parse(m[1]), m[2]);
+			Host.Wait(2);
+			Vector3 end = new Vector3(int.Parse(m[3]), int.Parse(m[4]), 0);
+			SwipeManagerMouse chipmunk = ChipmunkAt(end);
+			Assert.True(chipmunk != null, "no chipmunk at " + end + " after " + move);
+			Assert.Equal(m.Length > 5, chipmunk.isWaiting);
+		}
 	}
 
 	class Context : AssemblyLoadContext

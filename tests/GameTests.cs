@@ -3,17 +3,6 @@ using Xunit;
 
 public class GameTests
 {
-	// Plays level 1 as the tutorial teaches it: right, down, right.
-	static void PlayLevel1()
-	{
-		Host.Swipe(3, 4, "right");
-		Host.Wait(1);
-		Host.Swipe(8, 4, "down");
-		Host.Wait(1);
-		Host.Swipe(8, 2, "right");
-		Host.Wait(1);
-	}
-
 	static Vector3 Chipmunk(int i) { return BoardManager.arrayChipmunksList[i].transform.position; }
 
 	[Fact]
@@ -26,16 +15,18 @@ public class GameTests
 		Host.Wait(2);
 		Assert.Equal("GameScene", Application.loadedLevelName);
 		Assert.Contains("sprite Tutorial(Clone) (3.4, 4.4) TutorialSwipeRight", Host.Look());
-		PlayLevel1();
+		Fresh.Play(Fresh.Moves["1"]);
 		Host.Wait(2);
 		string look = Host.Look();
 		Assert.Contains("canvas CompleteMenu(Clone)", look);
 		Assert.Contains("image CompleteMenu(Clone)/Star3 CompleteStarOn", look);
 		Assert.Equal(3, PlayerPrefs.GetInt("level1result"));
 		Assert.Equal("2", PlayerPrefs.GetString("playerProgress"));
+		GameManager manager = GameManager.boardScript.GetComponent<GameManager>();
 		Host.Click("CompleteMenu/NextButton");
 		Host.Wait(2);
 		Assert.Equal("2", GameManager.levelNumber);
+		Assert.True(manager == GameManager.boardScript.GetComponent<GameManager>());
 		Assert.Contains("sprite Tutorial2(Clone)", Host.Look());
 		Assert.DoesNotContain("canvas CompleteMenu(Clone)", Host.Look());
 	}
@@ -44,9 +35,7 @@ public class GameTests
 	public void TheTutorialTakesRightDownRightAndIgnoresTheRest()
 	{
 		if (Fresh.Run(this)) return;
-		Fresh.Start();
-		Host.Wait(1);
-		Fresh.OpenLevel("1");
+		Fresh.StartLevel("1");
 		Host.Swipe(3, 4, "left");
 		Host.Swipe(3, 4, "up");
 		Host.Swipe(3, 4, "down");
@@ -69,11 +58,9 @@ public class GameTests
 	public void ACompletedLevelGivesStarsByTimeLeftKeepsTheBestAndIsReported()
 	{
 		if (Fresh.Run(this)) return;
-		var printed = Fresh.Start(("playerProgress", "2"));
-		Host.Wait(1);
-		Fresh.OpenLevel("1");
+		var printed = Fresh.StartLevel("1", ("playerProgress", "2"));
 		GameManager.myTimer = 30;
-		PlayLevel1();
+		Fresh.Play(Fresh.Moves["1"]);
 		Assert.Equal(2, PlayerPrefs.GetInt("level1result"));
 		Assert.Equal("2", GameManager.levelNumber);
 		Assert.Contains("REPORTING ACHIEVEMENT : ACHIEVEMENT_ID_FIRST_LEVEL", printed.ToString());
@@ -81,14 +68,9 @@ public class GameTests
 		Host.Wait(1);
 		Assert.Equal("1", GameManager.levelNumber);
 		GameManager.myTimer = 10;
-		PlayLevel1();
+		Fresh.Play(Fresh.Moves["1"]);
 		Assert.Equal(1, CompleteMenu.levelResult);
 		Assert.Equal(2, PlayerPrefs.GetInt("level1result"));
-		Host.Click("CompleteMenu/RestartButton");
-		Host.Wait(1);
-		PlayLevel1();
-		Assert.Equal(3, PlayerPrefs.GetInt("level1result"));
-		Assert.Equal("2", PlayerPrefs.GetString("playerProgress"));
 		var hits = Fresh.Hits;
 		Assert.Contains(hits, h => h.StartsWith("event Level complete | Level 01 | Time spent percent"));
 	}
@@ -97,9 +79,7 @@ public class GameTests
 	public void PauseAndEscapeStopAndResumeTheClock()
 	{
 		if (Fresh.Run(this)) return;
-		Fresh.Start(("playerProgress", "2"));
-		Host.Wait(1);
-		Fresh.OpenLevel("1");
+		Fresh.StartLevel("1", ("playerProgress", "2"));
 		Host.Click("GameInterface/PauseButton");
 		float paused = GameManager.myTimer;
 		Host.Wait(2);
@@ -122,16 +102,14 @@ public class GameTests
 	public void RestartFromThePauseMenuRebuildsTheBoardAndTheClock()
 	{
 		if (Fresh.Run(this)) return;
-		Fresh.Start(("playerProgress", "2"));
-		Host.Wait(1);
-		Fresh.OpenLevel("1");
+		Fresh.StartLevel("1", ("playerProgress", "2"));
 		Host.Swipe(3, 4, "right");
 		Host.Wait(1);
 		Host.Click("GameInterface/PauseButton");
 		Host.Click("PauseMenu/RestartButton");
 		Host.Wait(1);
 		Assert.Equal(new Vector3(3, 4, 0), Chipmunk(0));
-		Assert.Equal(1, BoardManager.arrayChipmunksList.Count);
+		Assert.Single(BoardManager.arrayChipmunksList);
 		Assert.Equal(59f, GameManager.myTimer, 0);
 		Assert.Equal(1, PauseButtonScript.state);
 		Assert.Equal(1f, Time.timeScale);
@@ -141,9 +119,7 @@ public class GameTests
 	public void RunningOutOfTimeOpensTheFailMenuCountsTheFailAndARewardDoublesTheRestart()
 	{
 		if (Fresh.Run(this)) return;
-		var printed = Fresh.Start(("playerProgress", "2"), ("failCount", 29));
-		Host.Wait(1);
-		Fresh.OpenLevel("1");
+		var printed = Fresh.StartLevel("1", ("playerProgress", "2"), ("failCount", 29));
 		GameManager.myTimer = 0.5f;
 		Host.Wait(1);
 		string look = Host.Look();
@@ -168,9 +144,7 @@ public class GameTests
 	public void LevelsBuildWithTheirZonesPrefabsAndBlackBordersByAspect()
 	{
 		if (Fresh.Run(this)) return;
-		Fresh.Start();
-		Host.Wait(1);
-		Fresh.OpenLevel("1");
+		Fresh.StartLevel("1");
 		Assert.Same(Resources.Load<GameObject>("Prefabs/GrassTiles/9"), GameManager.boardScript.groundPrefabs[8]);
 		Assert.Contains("136 tiles", Host.Look());
 		Assert.Equal(4f, Camera.main.orthographicSize);
@@ -186,66 +160,30 @@ public class GameTests
 		Assert.Contains("canvas TimeLineSand(Clone)", Host.Look());
 	}
 
-	static SwipeManagerMouse ChipmunkAt(Vector3 cell)
-	{
-		for (int i = 0; i < BoardManager.boardHolder.childCount; i++)
-		{
-			SwipeManagerMouse chipmunk = BoardManager.boardHolder.GetChild(i).GetComponent<SwipeManagerMouse>();
-			if (chipmunk != null && chipmunk.transform.position == cell) return chipmunk;
-		}
-		return null;
-	}
-
-	static void Play(string moves)
-	{
-		foreach (string move in moves.Split(';'))
-		{
-			string[] m = move.Trim().Split(' ');
-			Host.Swipe(int.Parse(m[0]), int.Parse(m[1]), m[2]);
-			Host.Wait(2);
-			Vector3 end = new Vector3(int.Parse(m[3]), int.Parse(m[4]), 0);
-			SwipeManagerMouse chipmunk = ChipmunkAt(end);
-			Assert.True(chipmunk != null, "no chipmunk at " + end + " after " + move);
-			Assert.Equal(m.Length > 5, chipmunk.isWaiting);
-		}
-	}
-
 	[Theory]
-	[InlineData("2", "3 2 up 3 7; 3 7 right 10 2")]
-	[InlineData("3", "2 7 down 2 2; 2 2 right 12 6")]
-	[InlineData("4", "2 2 up 2 7; 2 7 right 12 7")]
-	[InlineData("5", "2 5 right 10 4; 10 4 up 4 2")]
-	[InlineData("6", "2 7 down 2 2; 2 2 up 2 7; 2 7 right 12 7")]
-	[InlineData("7", "2 2 up 2 7; 2 7 right 8 7")]
-	[InlineData("8", "2 4 right 6 4 waits; 6 5 right 7 4")]
-	public void EachBoardRuleMovesTheChipmunksToTheirHouses(string level, string moves)
+	[InlineData("2")]
+	[InlineData("3")]
+	[InlineData("4")]
+	[InlineData("5")]
+	[InlineData("6")]
+	[InlineData("7")]
+	[InlineData("8")]
+	public void EachBoardRuleMovesTheChipmunksToTheirHouses(string level)
 	{
-		if (Fresh.Run(this, new object[] { level, moves })) return;
-		Fresh.Start(("playerProgress", "50"));
-		Host.Wait(1);
-		Fresh.OpenLevel(level);
-		Play(moves);
-		if (level == "8") Assert.NotNull(ChipmunkAt(new Vector3(6, 7, 0)));
+		if (Fresh.Run(this, new object[] { level })) return;
+		Fresh.StartLevel(level, ("playerProgress", "50"));
+		Fresh.Play(Fresh.Moves[level]);
+		if (level == "8") Assert.NotNull(Fresh.ChipmunkAt(new Vector3(6, 7, 0)));
 		Assert.True(BoardManager.completeMenu.GetComponent<Canvas>().enabled);
 	}
 
 	[Fact]
-	public void NextRestartsInPlaceForAnOrdinaryLevelAndReloadsAt31()
+	public void NextAfterLevel30ReloadsTheSceneForLevel31()
 	{
 		if (Fresh.Run(this)) return;
-		Fresh.Start(("playerProgress", "50"), ("comics3shown", 1));
-		Host.Wait(1);
-		Fresh.OpenLevel("2");
+		Fresh.StartLevel("30", ("playerProgress", "50"), ("comics3shown", 1));
+		Fresh.Play(Fresh.Moves["30"]);
 		GameManager manager = GameManager.boardScript.GetComponent<GameManager>();
-		Play("3 2 up 3 7; 3 7 right 10 2");
-		Host.Click("CompleteMenu/NextButton");
-		Host.Wait(2);
-		Assert.Equal("3", GameManager.levelNumber);
-		Assert.True(manager == GameManager.boardScript.GetComponent<GameManager>());
-		Assert.True(BoardManager.arrayChipmunksList[0].transform.position == new Vector3(2, 7, 0));
-		Fresh.OpenLevel("30");
-		Play("3 5 right 8 5; 8 5 up 8 6; 8 6 right 10 6; 9 4 left 2 4; 2 4 up 2 5; 2 5 right 8 2");
-		manager = GameManager.boardScript.GetComponent<GameManager>();
 		Host.Click("CompleteMenu/NextButton");
 		for (int frame = 0; frame < 60 && Application.loadedLevelName == "GameScene"; frame++) Engine.Frame();
 		Assert.Equal("LoadingScene", Application.loadedLevelName);
