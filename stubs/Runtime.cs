@@ -188,7 +188,6 @@ namespace UnityEngine
 
 		public static void DeleteKey(string key) { values.Remove(key); }
 
-
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;

@@ -169,8 +169,7 @@ public class ButtonTests
 		Host.Answer("no");
 		Assert.Equal(0, PlayerPrefs.GetInt("playerLikeGame"));
 		Assert.False(NativeDialogs.IsOpen);
-		var hits = Fresh.Hits;
-		Assert.Equal(new[] { "event Like the game? | Yes", "event Like the game? | No" }, hits.FindAll(h => h.StartsWith("event Like")));
+		Assert.Equal(new[] { "event Like the game? | Yes", "event Like the game? | No" }, Fresh.Hits.FindAll(h => h.StartsWith("event Like")));
 
 		int now = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
 		PlayerPrefs.SetInt("playerLikeGame", 1);

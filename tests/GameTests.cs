@@ -71,8 +71,7 @@ public class GameTests
 		Fresh.Play(Fresh.Moves["1"]);
 		Assert.Equal(1, CompleteMenu.levelResult);
 		Assert.Equal(2, PlayerPrefs.GetInt("level1result"));
-		var hits = Fresh.Hits;
-		Assert.Contains(hits, h => h.StartsWith("event Level complete | Level 01 | Time spent percent"));
+		Assert.Contains(Fresh.Hits, h => h.StartsWith("event Level complete | Level 01 | Time spent percent"));
 	}
 
 	[Fact]

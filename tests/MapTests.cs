@@ -112,8 +112,7 @@ public class MapTests
 		Host.Pinch(300);
 		Host.Pinch(300);
 		Assert.Equal(10.8f, Camera.main.orthographicSize);
-		var hits = Fresh.Hits;
-		Assert.Single(hits, h => h.StartsWith("event Camera zoom"));
+		Assert.Single(Fresh.Hits, h => h.StartsWith("event Camera zoom"));
 	}
 
 	[Fact]
@@ -122,7 +121,6 @@ public class MapTests
 		if (Fresh.Run(this)) return;
 		Fresh.Start(("playerProgress", "two"));
 		Host.Wait(3);
-		var hits = Fresh.Hits;
-		Assert.Contains(hits, h => h.StartsWith("exception non-fatal | MapScene | FormatException"));
+		Assert.Contains(Fresh.Hits, h => h.StartsWith("exception non-fatal | MapScene | FormatException"));
 	}
 }
