@@ -188,7 +188,9 @@ public class AdManager : MonoBehaviour {
 	
 	void AdColonyCallbackHandler (bool ad_was_shown) {
 		GameObject.Find("LockScreen").GetComponent<Canvas>().enabled = false;
-		GetReward();
+		if (ad_was_shown) {
+			GetReward();
+		}
 	}
 	
 	/// <summary>

@@ -71,6 +71,7 @@ public class ButtonTests
 		if (Fresh.Run(this)) return;
 		var printed = Fresh.StartLevel("1", ("playerProgress", "2"));
 		Host.Click("GameInterface/PauseButton");
+		AdColony.OnVideoFinished(false);
 		Assert.Contains("image PauseMenu(Clone)/Timer Timer", Host.Look());
 		Host.Click("PauseMenu/Timer");
 		Assert.Contains("[ad] unity ads video", printed.ToString());
