@@ -68,7 +68,7 @@ public class MapComicsScript : MonoBehaviour
 			if(MapView.activeScreen=="map" && !MapView.drag)
 			{
 				// The tap is ignored when it lands on UI above the map.
-				if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+				if (!EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
 				{
 					//Not over a UI object
 				    GetComponent<SpriteRenderer>().color = new Color(1.0f,1.0f,1.0f,1.0f);

@@ -150,6 +150,12 @@ public class ButtonTests
 		Host.Wait(2);
 		Assert.Equal("MapScene", Application.loadedLevelName);
 		Assert.Equal("map", MapView.activeScreen);
+		// A mouse click, with no touch, opens it too.
+		MapComicsScript comic = Host.Find("MapView/Main/Comics1").GetComponent<MapComicsScript>();
+		Engine.Call(comic, "OnMouseDown");
+		Engine.Call(comic, "OnMouseUp");
+		Host.Wait(1);
+		Assert.Equal("ComicsScene", Application.loadedLevelName);
 	}
 
 	[Fact]
