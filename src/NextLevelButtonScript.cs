@@ -29,17 +29,17 @@ public class NextLevelButtonScript : MonoBehaviour {
         }
         else if (int.Parse(GameManager.levelNumber) == BoardManager.firstSnowLevel || int.Parse(GameManager.levelNumber) == BoardManager.firstSandLevel)
         {
-            // Only this branch blocks repeated taps, so a second tap cannot start a second scene
-            // load.
+            // Repeated taps are blocked, so a second tap cannot start a second scene load.
             if (activeButton)
             {
                 StartCoroutine("LoadNextLevelCoroutine");
                 activeButton = false;
             }
         }
-        else
+        else if (activeButton)
         {
             StartCoroutine("LoadNextLevelCoroituneWithoutResources");
+            activeButton = false;
         }
     }
 

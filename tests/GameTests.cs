@@ -23,8 +23,12 @@ public class GameTests
 		Assert.Equal(3, PlayerPrefs.GetInt("level1result"));
 		Assert.Equal("2", PlayerPrefs.GetString("playerProgress"));
 		GameManager manager = GameManager.boardScript.GetComponent<GameManager>();
+		int stars = GameManager.playerStars;
+		// A second tap before the menu hides starts nothing more.
+		Host.Find("CompleteMenu/NextButton").GetComponent<NextLevelButtonScript>().LoadNextLevel();
 		Host.Click("CompleteMenu/NextButton");
 		Host.Wait(2);
+		Assert.Equal(stars + 3, GameManager.playerStars);
 		Assert.Equal("2", GameManager.levelNumber);
 		Assert.True(manager == GameManager.boardScript.GetComponent<GameManager>());
 		Assert.Contains("sprite Tutorial2(Clone)", Host.Look());
