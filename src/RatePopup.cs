@@ -40,7 +40,7 @@ public class RatePopup : MonoBehaviour {
 	public static void ShowDialog() {
 
 		// playerLikeGame values: missing asks "like?", 1 offers rating after a cooldown, and 0 (No
-		// or Remind) or 2 (Rated) shows nothing.
+		// or Declined) or 2 (Rated) shows nothing.
 		if (PlayerPrefs.HasKey ("playerLikeGame")) { //If there was player action before
 
 			if (PlayerPrefs.GetInt ("playerLikeGame") == 1) { //Player said yes to like game question
@@ -120,14 +120,14 @@ public class RatePopup : MonoBehaviour {
 			break;
 		case MNDialogResult.REMIND:
 			Debug.Log ("Remind Option picked");
-			PlayerPrefs.SetInt ("playerLikeGame", 0); //Store data that he want to answer later
+			int utc = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+			// playerLikeGame stays 1 on remind, so the rate dialog returns once 60 hours have
+			// passed.
+			PlayerPrefs.SetInt ("lastTimeRateDialog", utc); //Store data that he want to answer later, let him choose through 60 hours
 			break;
 		case MNDialogResult.DECLINED:
 			Debug.Log("Declined Option picked");
-			int utc = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
-			// playerLikeGame stays 1 on decline, so the rate dialog returns once 60 hours have
-			// passed.
-			PlayerPrefs.SetInt ("lastTimeRateDialog", utc); //Store data that he don't want to answer for, let him choose through 60 hours
+			PlayerPrefs.SetInt ("playerLikeGame", 0); //Store data that he declined (not asking him to rate again)
 			break;
 		}
 	}

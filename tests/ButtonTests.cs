@@ -188,8 +188,9 @@ public class ButtonTests
 		Application.LoadLevel("MapScene");
 		Host.Wait(3);
 		Assert.True(NativeDialogs.IsOpen);
-		Host.Answer("declined");
+		Host.Answer("remind");
 		Assert.InRange(PlayerPrefs.GetInt("lastTimeRateDialog"), now, now + 60);
+		Assert.Equal(1, PlayerPrefs.GetInt("playerLikeGame"));
 	}
 
 	[Fact]
