@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour {
 				} 
 				if (Input.GetMouseButtonUp(0)) {
 					// Picks the nearest chipmunk within 1.5 world units of the press point. If
-					// none is in range, activeChipmunk is left unchanged.
+					// none is in range, activeChipmunk stays null.
 					float distanceBetween = 9000000000;
 					for (int i = 0; i < BoardManager.arrayChipmunksList.Count; i++) {
 						Vector2 chipmunkPosition = new Vector2(BoardManager.arrayChipmunksList[i].transform.position.x, BoardManager.arrayChipmunksList[i].transform.position.y);
@@ -294,9 +294,8 @@ public class GameManager : MonoBehaviour {
 								BoardManager.tutorialObject.SetActive(false);
 							}
 						}
-						
-						activeChipmunk = null;
 					}
+					activeChipmunk = null;
 				}
 			}
 		}

@@ -970,8 +970,14 @@ public class SwipeManagerMouse : MonoBehaviour
 
         for (int i = 0; i < BoardManager.arrayWaitingChipmunksList.Count; i++)
         {
+            int waiting = BoardManager.arrayWaitingChipmunksList.Count;
             BoardManager.arrayWaitingChipmunksList[i].GetComponent<SwipeManagerMouse>()
                 .TryToMove(BoardManager.arrayWaitingChipmunksListDirection[i]);
+            // A chipmunk that moves leaves the lists, and the next one takes its index.
+            if (BoardManager.arrayWaitingChipmunksList.Count < waiting)
+            {
+                i--;
+            }
         }
     }
 

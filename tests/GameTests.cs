@@ -181,6 +181,27 @@ public class GameTests
 	}
 
 	[Fact]
+	public void WaitingChipmunksAreRetriedTogetherAndASwipeOnAWaitingOneIsNotKept()
+	{
+		if (Fresh.Run(this)) return;
+		Fresh.StartLevel("201", ("playerProgress", "50"));
+		Fresh.Play("5 2 up 5 4 waits; 12 5 left 6 5 waits; 5 5 up 5 6");
+		Assert.NotNull(Fresh.ChipmunkAt(new Vector3(2, 5, 0)));
+
+		Fresh.OpenLevel("202");
+		Fresh.Play("2 5 right 3 5 waits; 2 3 right 3 3 waits");
+		Host.Swipe(4, 5, "down");
+		Host.Wait(1);
+		Assert.True(Fresh.ChipmunkAt(new Vector3(4, 5, 0)).isWaiting);
+		Host.Swipe(4, 5, "up");
+		Host.Wait(3);
+		Assert.NotNull(Fresh.ChipmunkAt(new Vector3(4, 7, 0)));
+		Host.Swipe(9, 2, "right");
+		Host.Wait(2);
+		Assert.NotNull(Fresh.ChipmunkAt(new Vector3(4, 7, 0)));
+	}
+
+	[Fact]
 	public void NextAfterLevel30ReloadsTheSceneForLevel31()
 	{
 		if (Fresh.Run(this)) return;
