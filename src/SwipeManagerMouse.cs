@@ -768,7 +768,7 @@ public class SwipeManagerMouse : MonoBehaviour
                                         else
                                         {
                                             TryToMove(lastDirection);
-
+                                            return;
                                         }
                                     }
                                 }
