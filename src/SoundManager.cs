@@ -56,27 +56,25 @@ public class SoundManager : MonoBehaviour {
 		}
 
 		if ((Application.loadedLevelName == "GameScene")) {
-			// Effect clips are loaded only here, so they stay unset if sound was off when the
-			// scene woke.
-			if (soundIsEnable == 1) {
-				swipeSoundsArray = Resources.LoadAll<AudioClip> ("Sound/Swipe");
-				soundArrow = Resources.Load<AudioClip> ("Sound/Level/Arrow");
-				home = Resources.Load<AudioClip>("Sound/LevelComplete/Home");
-				levelComplete = Resources.Load<AudioClip>("Sound/LevelComplete/LevelComplete");
-				star1 = Resources.Load<AudioClip>("Sound/LevelComplete/Star1");
-				star2 = Resources.Load<AudioClip>("Sound/LevelComplete/Star2");
-				star3 = Resources.Load<AudioClip>("Sound/LevelComplete/Star3");
-				portalIn = Resources.Load<AudioClip>("Sound/Portal/PortalIn");
-				portalOut = Resources.Load<AudioClip>("Sound/Portal/PortalOut");
-				soundLever = Resources.Load<AudioClip>("Sound/Level/Lever");
-				soundBarrier = Resources.Load<AudioClip>("Sound/Level/Barrier");
-				soundLevelFail = Resources.Load<AudioClip>("Sound/LevelFail/LevelFail");
-				// Levels below firstSandLevel use the snow recoil and the rest use the sand one.
-				if (int.Parse (GameManager.levelNumber) < BoardManager.firstSandLevel) {
-					soundRecoil = Resources.Load<AudioClip> ("Sound/Level/RecoilSnow");
-				} else if (int.Parse (GameManager.levelNumber) >= BoardManager.firstSandLevel) {
-					soundRecoil = Resources.Load<AudioClip> ("Sound/Level/RecoilSand");
-				}
+			// Effect clips are loaded whatever the sound setting, so CheckSoundEnable can turn
+			// effects on later in the scene.
+			swipeSoundsArray = Resources.LoadAll<AudioClip> ("Sound/Swipe");
+			soundArrow = Resources.Load<AudioClip> ("Sound/Level/Arrow");
+			home = Resources.Load<AudioClip>("Sound/LevelComplete/Home");
+			levelComplete = Resources.Load<AudioClip>("Sound/LevelComplete/LevelComplete");
+			star1 = Resources.Load<AudioClip>("Sound/LevelComplete/Star1");
+			star2 = Resources.Load<AudioClip>("Sound/LevelComplete/Star2");
+			star3 = Resources.Load<AudioClip>("Sound/LevelComplete/Star3");
+			portalIn = Resources.Load<AudioClip>("Sound/Portal/PortalIn");
+			portalOut = Resources.Load<AudioClip>("Sound/Portal/PortalOut");
+			soundLever = Resources.Load<AudioClip>("Sound/Level/Lever");
+			soundBarrier = Resources.Load<AudioClip>("Sound/Level/Barrier");
+			soundLevelFail = Resources.Load<AudioClip>("Sound/LevelFail/LevelFail");
+			// Levels below firstSandLevel use the snow recoil and the rest use the sand one.
+			if (int.Parse (GameManager.levelNumber) < BoardManager.firstSandLevel) {
+				soundRecoil = Resources.Load<AudioClip> ("Sound/Level/RecoilSnow");
+			} else if (int.Parse (GameManager.levelNumber) >= BoardManager.firstSandLevel) {
+				soundRecoil = Resources.Load<AudioClip> ("Sound/Level/RecoilSand");
 			}
 		} else if ((Application.loadedLevelName == "ComicsScene")) {
 			comicsFrame = Resources.Load<AudioClip> ("Sound/ComicsFrame");
