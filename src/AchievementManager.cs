@@ -116,10 +116,12 @@ public class AchievementManager : MonoBehaviour {
 		if (!loggedIn) {
 			return;
 		}
-		Social.ReportProgress (achievementId, progress, AchievementSubmitted);
 		// AchievementSubmitted knows which achievement it belongs to only through this single
-		// field.
-		achievement = achievementId;
+		// field, so each report's callback sets it just before the call.
+		Social.ReportProgress (achievementId, progress, success => {
+			achievement = achievementId;
+			AchievementSubmitted (success);
+		});
 	}
 
 	private static void AchievementSubmitted (bool success) {
@@ -196,7 +198,7 @@ public class AchievementManager : MonoBehaviour {
 			
 			// When logged out this only tries to log in. The achievements UI is not opened after
 			// success.
-			Social.localUser.Authenticate (ProcessAuthentication);
+			login ();
 		}
 
 	}
