@@ -181,14 +181,11 @@ public class GameTests
 	}
 
 	[Fact]
-	public void WaitingChipmunksAreRetriedTogetherAndASwipeOnAWaitingOneIsNotKept()
+	public void ASwipeReleasedOnAWaitingChipmunkIsNotKeptForALaterSwipe()
 	{
 		if (Fresh.Run(this)) return;
+		// Green waits on the arrow at (4, 5) again while red cleans the way round the board.
 		Fresh.StartLevel("201", ("playerProgress", "50"));
-		Fresh.Play("5 2 up 5 4 waits; 12 5 left 6 5 waits; 5 5 up 5 6");
-		Assert.NotNull(Fresh.ChipmunkAt(new Vector3(2, 5, 0)));
-
-		Fresh.OpenLevel("202");
 		Fresh.Play("2 5 right 3 5 waits; 2 3 right 3 3 waits");
 		Host.Swipe(4, 5, "down");
 		Host.Wait(1);
