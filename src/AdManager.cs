@@ -79,26 +79,26 @@ public class AdManager : MonoBehaviour {
 		int vungle = 2;
 		int adColony = 3;
 
-		List <int> adsCantorg = new List <int> ();
+		List <int> readyAds = new List <int> ();
 	 
 		if(AdColony.IsVideoAvailable(adColonyZoneID)) {
-			adsCantorg.Add (adColony);
+			readyAds.Add (adColony);
 		}
 	 
 		if(Advertisement.IsReady()) {
-			adsCantorg.Add (unity);
+			readyAds.Add (unity);
 		}
 			
 		if(Vungle.isAdvertAvailable()) {
-			adsCantorg.Add (vungle);
+			readyAds.Add (vungle);
 		}
 
-		if(adsCantorg.Count > 0){
+		if(readyAds.Count > 0){
 			
 			GameManager.soundManager.GetComponent<SoundManager>().MusicOff();
 			
-			adsCantorg.Sort();
-			int priority = adsCantorg[0];
+			readyAds.Sort();
+			int priority = readyAds[0];
 			
 			if(priority == adColony) {
 				AdColonyShowReward();
@@ -110,7 +110,7 @@ public class AdManager : MonoBehaviour {
 			
 			AnalyticsManager.RewardVideoView();
 			
-			adsCantorg.Clear();
+			readyAds.Clear();
 		}
 	}
 	
