@@ -38,7 +38,7 @@ public class NextLevelButtonScript : MonoBehaviour {
         }
         else if (activeButton)
         {
-            StartCoroutine("LoadNextLevelCoroituneWithoutResources");
+            StartCoroutine("LoadNextLevelCoroutineWithoutResources");
             activeButton = false;
         }
     }
@@ -79,7 +79,7 @@ public class NextLevelButtonScript : MonoBehaviour {
         Application.LoadLevel("LoadingScene");
     }
 
-    IEnumerator LoadNextLevelCoroituneWithoutResources()
+    IEnumerator LoadNextLevelCoroutineWithoutResources()
     {
         // Stars from the finished level are added before the board restarts.
         GameManager.playerStars += GameManager.levelResult;
