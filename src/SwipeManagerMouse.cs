@@ -987,16 +987,16 @@ public class SwipeManagerMouse : MonoBehaviour
     {
         bool checker = true;
 
-        // The grid is checked as a fixed 13 columns by 8 rows, so the board arrays must be at
+        // The grid is checked as BoardManager.columns by rows cells, so the board arrays must be at
         // least that size. A cell matches only when both arrays hold the same value: every house
         // needs its own colour's chipmunk, and every chipmunk must stand on such a house.
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < BoardManager.columns; i++)
         {
             if (!checker)
             {
                 break;
             }
-            for (int j = 0; j < 8; j++)
+            for (int j = 0; j < BoardManager.rows; j++)
             {
                 if (BoardManager.arrayChipmunks[i, j] != BoardManager.arrayHousesString[i, j])
                 {
