@@ -148,12 +148,12 @@ public class GameManager : MonoBehaviour {
 		soundManager = GameObject.Find("SoundManager");
 
 		if (!PlayerPrefs.HasKey ("blockProgress1")) {
-			PlayerPrefs.SetInt ("blockProgress1level", 31);
+			PlayerPrefs.SetInt ("blockProgress1level", BoardManager.firstSnowLevel);
 			PlayerPrefs.SetInt ("blockProgress1stars", 75);
 		}
 
 		if (!PlayerPrefs.HasKey ("blockProgress2")) {
-			PlayerPrefs.SetInt ("blockProgress2level", 66);
+			PlayerPrefs.SetInt ("blockProgress2level", BoardManager.firstSandLevel);
 			PlayerPrefs.SetInt ("blockProgress2stars", 170);
 		}
 
