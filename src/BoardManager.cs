@@ -229,7 +229,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < chipmunksPrefabs.Length; i++) {
 					if (chipmunksPrefabs [i].name == "ChipmunkRed") {
 						GameObject prefabs = chipmunksPrefabs [i];
-						GameObject instance =	Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance =	Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayBlock	[c.posx, (rows - c.posy) - 1] = 1;
 						arrayChipmunks [c.posx, (rows - c.posy) - 1] = "red";
 						arrayChipmunksList.Add (instance);
@@ -242,7 +242,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < chipmunksPrefabs.Length; i++) {
 					if (chipmunksPrefabs [i].name == "ChipmunkGreen") {
 						GameObject prefabs = chipmunksPrefabs [i];
-						GameObject instance =	Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance =	Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayBlock	[c.posx, (rows - c.posy) - 1] = 1;
 						arrayChipmunks [c.posx, (rows - c.posy) - 1] = "green";
 						arrayChipmunksList.Add (instance);
@@ -255,7 +255,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < chipmunksPrefabs.Length; i++) {
 					if (chipmunksPrefabs [i].name == "ChipmunkBlue") {
 						GameObject prefabs = chipmunksPrefabs [i];
-						GameObject instance =	Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance =	Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayBlock	[c.posx, (rows - c.posy) - 1] = 1;
 						arrayChipmunks [c.posx, (rows - c.posy) - 1] = "blue";
 						arrayChipmunksList.Add (instance);
@@ -268,7 +268,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < chipmunksPrefabs.Length; i++) {
 					if (chipmunksPrefabs [i].name == "ChipmunkYellow") {
 						GameObject prefabs = chipmunksPrefabs [i];
-						GameObject instance =	Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance =	Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayBlock	[c.posx, (rows - c.posy) - 1] = 1;
 						arrayChipmunks [c.posx, (rows - c.posy) - 1] = "yellow";
 						arrayChipmunksList.Add (instance);
@@ -289,7 +289,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < housesPrefabs.Length; i++) {
 					if (housesPrefabs [i].name == "HouseRed") {
 						GameObject prefabs = housesPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayHousesBoardObjects [c.posx, (rows - c.posy) - 1] = c;
 						arrayHouses [c.posx, (rows - c.posy) - 1] = instance;
 						if(c.active == "false")
@@ -309,7 +309,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < housesPrefabs.Length; i++) {
 					if (housesPrefabs [i].name == "HouseGreen") {
 						GameObject prefabs = housesPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayHousesBoardObjects [c.posx, (rows - c.posy) - 1] = c;
 						arrayHouses [c.posx, (rows - c.posy) - 1] = instance;
 						if(c.active == "false")
@@ -329,7 +329,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < housesPrefabs.Length; i++) {
 					if (housesPrefabs [i].name == "HouseBlue") {
 						GameObject prefabs = housesPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayHousesBoardObjects [c.posx, (rows - c.posy) - 1] = c;
 						arrayHouses [c.posx, (rows - c.posy) - 1] = instance;
 						if(c.active == "false")
@@ -349,7 +349,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < housesPrefabs.Length; i++) {
 					if (housesPrefabs [i].name == "HouseYellow") {
 						GameObject prefabs = housesPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayHousesBoardObjects [c.posx, (rows - c.posy) - 1] = c;
 						arrayHouses [c.posx, (rows - c.posy) - 1] = instance;
 						if(c.active == "false")
@@ -377,7 +377,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < portalsPrefabs.Length; i++) {
 					if (portalsPrefabs [i].name == "PortalRed") {
 						GameObject prefabs = portalsPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayPortals [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -389,7 +389,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < portalsPrefabs.Length; i++) {
 					if (portalsPrefabs [i].name == "PortalGreen") {
 						GameObject prefabs = portalsPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayPortals [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -401,7 +401,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < portalsPrefabs.Length; i++) {
 					if (portalsPrefabs [i].name == "PortalBlue") {
 						GameObject prefabs = portalsPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayPortals [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -413,7 +413,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < portalsPrefabs.Length; i++) {
 					if (portalsPrefabs [i].name == "PortalYellow") {
 						GameObject prefabs = portalsPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayPortals [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -433,7 +433,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < arrowsPrefabs.Length; i++) {
 					if (arrowsPrefabs [i].name == "ArrowUp") {
 						GameObject prefabs = arrowsPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects	[c.posx, (rows - c.posy) - 1] =	c;
 						instance.transform.SetParent (boardHolder);
 						break;
@@ -444,7 +444,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < arrowsPrefabs.Length; i++) {
 					if (arrowsPrefabs [i].name == "ArrowDown") {
 						GameObject prefabs = arrowsPrefabs [i];
-						GameObject instance = Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects	[c.posx, (rows - c.posy) - 1] =	c;
 						instance.transform.SetParent (boardHolder);
 						break;
@@ -455,7 +455,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < arrowsPrefabs.Length; i++) {
 					if (arrowsPrefabs [i].name == "ArrowLeft") {
 						GameObject prefabs = arrowsPrefabs [i];
-						GameObject instance = Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects	[c.posx, (rows - c.posy) - 1] =	c;
 						instance.transform.SetParent (boardHolder);
 						break;
@@ -466,7 +466,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < arrowsPrefabs.Length; i++) {
 					if (arrowsPrefabs [i].name == "ArrowRight") {
 						GameObject prefabs = arrowsPrefabs [i];
-						GameObject instance = Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs,new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects	[c.posx, (rows - c.posy) - 1] =	c;
 						instance.transform.SetParent (boardHolder);
 						break;
@@ -486,7 +486,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < leversPrefabs.Length; i++) {
 					if (leversPrefabs [i].name == "LeverRed") {
 						GameObject prefabs = leversPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayLevers [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -498,7 +498,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < leversPrefabs.Length; i++) {
 					if (leversPrefabs [i].name == "LeverGreen") {
 						GameObject prefabs = leversPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayLevers [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -510,7 +510,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < leversPrefabs.Length; i++) {
 					if (leversPrefabs [i].name == "LeverBlue") {
 						GameObject prefabs = leversPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayLevers [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -522,7 +522,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < leversPrefabs.Length; i++) {
 					if (leversPrefabs [i].name == "LeverYellow") {
 						GameObject prefabs = leversPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayLevers [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -543,7 +543,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < barriersPrefabs.Length; i++) {
 					if (barriersPrefabs [i].name == "BarrierRed") {
 						GameObject prefabs = barriersPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayBarriers [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -555,7 +555,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < barriersPrefabs.Length; i++) {
 					if (barriersPrefabs [i].name == "BarrierGreen") {
 						GameObject prefabs = barriersPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayBarriers [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -567,7 +567,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < barriersPrefabs.Length; i++) {
 					if (barriersPrefabs [i].name == "BarrierBlue") {
 						GameObject prefabs = barriersPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayBarriers [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -579,7 +579,7 @@ public class BoardManager : MonoBehaviour{
 				for (int i = 0; i < barriersPrefabs.Length; i++) {
 					if (barriersPrefabs [i].name == "BarrierYellow") {
 						GameObject prefabs = barriersPrefabs [i];
-						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+						GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 						arrayObjects [c.posx, (rows - c.posy)-1] = c;
 						arrayBarriers [c.posx, (rows - c.posy) - 1] = instance;
 						instance.transform.SetParent (boardHolder);
@@ -595,7 +595,7 @@ public class BoardManager : MonoBehaviour{
 		foreach (var c in myXmlParser.recoils) {
 
 				GameObject prefabs = recoilsPrefabs[0];
-				GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity) as GameObject;
+				GameObject instance = Instantiate (prefabs, new Vector3 (c.posx+1, rows - c.posy, 0f), Quaternion.identity);
 				arrayObjects [c.posx, (rows - c.posy)-1] = c;
 				arrayRecoils [c.posx, (rows - c.posy) - 1] = instance;
 				instance.transform.SetParent (boardHolder);
@@ -675,8 +675,8 @@ public class BoardManager : MonoBehaviour{
 				Debug.Log("X = "+ i);
 				for(int j = 1; j < rows + 1; j++)
 				{
-					GameObject instance = Instantiate (blackTiles,new Vector3 (k, j, 0f), Quaternion.identity) as GameObject;
-					GameObject instance2 = Instantiate (blackTiles,new Vector3 (p, j, 0f), Quaternion.identity) as GameObject;
+					GameObject instance = Instantiate (blackTiles,new Vector3 (k, j, 0f), Quaternion.identity);
+					GameObject instance2 = Instantiate (blackTiles,new Vector3 (p, j, 0f), Quaternion.identity);
 					instance.transform.SetParent (boardHolder);
 					instance2.transform.SetParent (boardHolder);
 				}
@@ -694,8 +694,8 @@ public class BoardManager : MonoBehaviour{
 				Debug.Log("BORDER UP DOWN!");
 				for(int j = 1; j < columns+1; j++)
 				{
-					GameObject instance = Instantiate (blackTiles,new Vector3 (j, d, 0f), Quaternion.identity) as GameObject;
-					GameObject instance2 = Instantiate (blackTiles,new Vector3 (j, w, 0f), Quaternion.identity) as GameObject;
+					GameObject instance = Instantiate (blackTiles,new Vector3 (j, d, 0f), Quaternion.identity);
+					GameObject instance2 = Instantiate (blackTiles,new Vector3 (j, w, 0f), Quaternion.identity);
 					instance.transform.SetParent (boardHolder);
 					instance2.transform.SetParent (boardHolder);
 				}
