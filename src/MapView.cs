@@ -217,7 +217,7 @@ public class MapView : MonoBehaviour
     /// </summary>
     IEnumerator ShowCredits()
     {
-        activeScreen = ("about");
+        activeScreen = "about";
         aboutMenu.SetActive(true);
         aboutMenu.GetComponent<Animator>().Play("AboutMenuShow");
         creditsBackground.GetComponent<Animator>().Play("BigLogoPanelShow");
@@ -226,7 +226,7 @@ public class MapView : MonoBehaviour
 
     IEnumerator HideCredits()
     {
-        activeScreen = ("mainmenu");
+        activeScreen = "mainmenu";
         aboutMenu.GetComponent<Animator>().Play("AboutMenuHide");
         creditsBackground.GetComponent<Animator>().Play("BigLogoPanelHide");
         // Play takes effect on a later frame. The loop waits until the Animator reports the hide
@@ -235,7 +235,7 @@ public class MapView : MonoBehaviour
         {
             yield return null;
         }
-        while (!(creditsBackground.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BigLogoPanelHide")));
+        while (!creditsBackground.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BigLogoPanelHide"));
         yield return new WaitForSeconds(creditsBackground.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         // The menu is deactivated only after the hide animation has run its full length.
         aboutMenu.SetActive(false);
@@ -280,7 +280,7 @@ public class MapView : MonoBehaviour
         {
             yield return null;
         }
-        while (!(languageButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButtonLanguageAfterHide")));
+        while (!languageButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButtonLanguageAfterHide"));
         yield return new WaitForSeconds(languageButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         languageText.SetActive(true);
         activeScreen = "mainmenu";
@@ -333,7 +333,7 @@ public class MapView : MonoBehaviour
         {
             yield return null;
         }
-        while (!(loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadingScreenshotHide")));
+        while (!loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadingScreenshotHide"));
 
         yield return new WaitForSeconds(loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         loadingScreenshot.GetComponent<Canvas>().enabled = false;
@@ -353,7 +353,7 @@ public class MapView : MonoBehaviour
         {
             yield return null;
         }
-        while (!(bigLogo.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BigLogoJump")));
+        while (!bigLogo.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BigLogoJump"));
 
         // Buttons appear one after another. Each waits for the previous animation's full length.
         playButton.GetComponent<Animator>().Play("ShowButton");
@@ -361,7 +361,7 @@ public class MapView : MonoBehaviour
         {
             yield return null;
         }
-        while (!(playButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButton")));
+        while (!playButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButton"));
 
         yield return new WaitForSeconds(playButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         if (AchievementManager.loggedIn)
@@ -371,7 +371,7 @@ public class MapView : MonoBehaviour
             {
                 yield return null;
             }
-            while (!(achievementsButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButton")));
+            while (!achievementsButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButton"));
 
             yield return new WaitForSeconds(achievementsButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         }
@@ -381,7 +381,7 @@ public class MapView : MonoBehaviour
         {
             yield return null;
         }
-        while (!(creditsButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButton")));
+        while (!creditsButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButton"));
 
         yield return new WaitForSeconds(creditsButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
 
@@ -393,7 +393,7 @@ public class MapView : MonoBehaviour
         {
             yield return null;
         }
-        while (!(languageButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButton")));
+        while (!languageButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShowButton"));
 
         yield return new WaitForSeconds(languageButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         languageText.SetActive(true);
@@ -425,7 +425,7 @@ public class MapView : MonoBehaviour
         {
             yield return null;
         }
-        while (!(bigLogoPanel.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BigLogoPanelHide")));
+        while (!bigLogoPanel.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BigLogoPanelHide"));
 
         // The objects are deactivated once the panel's hide animation has run its length.
         yield return new WaitForSeconds(bigLogoPanel.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
@@ -507,7 +507,7 @@ public class MapView : MonoBehaviour
 
                 // The analytics event fires once per install, the first time the size drops below
                 // 9.8. The saved flag blocks repeats.
-                if (Camera.main.orthographicSize < (minZoom - 1) && !(PlayerPrefs.HasKey("camerazoomed")))
+                if (Camera.main.orthographicSize < (minZoom - 1) && !PlayerPrefs.HasKey("camerazoomed"))
                 {
                     PlayerPrefs.SetInt("camerazoomed", 1);
                     AnalyticsManager.CameraZoom();

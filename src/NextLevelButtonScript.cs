@@ -51,7 +51,7 @@ public class NextLevelButtonScript : MonoBehaviour {
         {
             yield return null;
         }
-        while (!(CompleteMenu.blackFullscreen.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BlackFullscreenHide")));
+        while (!CompleteMenu.blackFullscreen.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BlackFullscreenHide"));
         yield return new WaitForSeconds(CompleteMenu.blackFullscreen.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         // These flags are static and outlive the scene load, so they are cleared before it.
         GameManager.gameIsPaused = false;
@@ -68,7 +68,7 @@ public class NextLevelButtonScript : MonoBehaviour {
         {
             yield return null;
         }
-        while (!(GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadingScreenshotShow")));
+        while (!GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadingScreenshotShow"));
 
         yield return new WaitForSeconds(GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         GameManager.gameIsPaused = false;
@@ -96,7 +96,7 @@ public class NextLevelButtonScript : MonoBehaviour {
         {
             yield return null;
         }
-        while (!(GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadingScreenshotBackgroundOnlyShow")));
+        while (!GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadingScreenshotBackgroundOnlyShow"));
 
         float time1 = GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
         // The wait is measured in real time, so it does not depend on Time.timeScale.
@@ -127,7 +127,7 @@ public class NextLevelButtonScript : MonoBehaviour {
         {
             yield return null;
         }
-        while (!(GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadingScreenshotBackgroundOnlyHide")));
+        while (!GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("LoadingScreenshotBackgroundOnlyHide"));
 
         float time2 = GameManager.loadingScreenshot.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
         float start2 = Time.realtimeSinceStartup;

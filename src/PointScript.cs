@@ -131,7 +131,7 @@ public class PointScript : MonoBehaviour {
 		
 	IEnumerator LoadComicsScene() {
 
-		(MapView.blackFullscreen.GetComponent<Canvas>()).enabled = true;
+		MapView.blackFullscreen.GetComponent<Canvas>().enabled = true;
 
 		MapView.blackFullscreen.GetComponent<Animator> ().Play ("BlackFullscreenHide"); //Play fadeout animation
 
@@ -152,7 +152,7 @@ public class PointScript : MonoBehaviour {
 
 	IEnumerator LoadGameScene() {
 
-		(MapView.loadingScreenshot.GetComponent<Canvas>()).enabled = true;
+		MapView.loadingScreenshot.GetComponent<Canvas>().enabled = true;
 
 		MapView.loadingScreenshot.GetComponent<Animator> ().Play ("LoadingScreenshotShow"); //Play fadeout animation
 

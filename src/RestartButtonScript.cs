@@ -16,7 +16,7 @@ public class RestartButtonScript : MonoBehaviour {
 	IEnumerator RestartLevelCoroutine() {
 
 		// A restart from the fail menu is not counted for analytics or the ad counter.
-		if (!(BoardManager.failMenu.GetComponent<Canvas> ()).enabled) { //If the level wasn't failed before
+		if (!BoardManager.failMenu.GetComponent<Canvas> ().enabled) { //If the level wasn't failed before
 
 			// The counter only grows once some other code has created the key.
 			if (PlayerPrefs.HasKey ("adcounter")) {
@@ -40,7 +40,7 @@ public class RestartButtonScript : MonoBehaviour {
 		GameObject oldFailMenu = BoardManager.failMenu.gameObject;
 
 		//Play loading animation
-		(GameManager.loadingScreenshot.GetComponent<Canvas>()).enabled = true;
+		GameManager.loadingScreenshot.GetComponent<Canvas>().enabled = true;
 
 		GameManager.loadingScreenshot.GetComponent<Animator> ().Play ("LoadingScreenshotBackgroundOnlyShow");
 		do {
@@ -62,16 +62,16 @@ public class RestartButtonScript : MonoBehaviour {
 		Destroy (BoardManager.timeLine.gameObject);
 
 		//Destroy old level setup
-		(BoardManager.pauseMenu.GetComponent<Canvas>()).enabled = false;
-		(oldFailMenu.GetComponent<Canvas>()).enabled = false;
-		(BoardManager.failMenu.GetComponent<Canvas>()).enabled = false;
+		BoardManager.pauseMenu.GetComponent<Canvas>().enabled = false;
+		oldFailMenu.GetComponent<Canvas>().enabled = false;
+		BoardManager.failMenu.GetComponent<Canvas>().enabled = false;
 
 		//If the game died on the last board of the level, we need decrement level number to do the correct restart
-		if ((BoardManager.completeMenu.GetComponent<Canvas> ()).enabled) {
+		if (BoardManager.completeMenu.GetComponent<Canvas> ().enabled) {
 			Debug.Log ("FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF");
 			GameManager.levelNumber = (int.Parse(GameManager.levelNumber) - 1).ToString();
 		}
-		(oldCompleteMenu.GetComponent<Canvas>()).enabled = false;
+		oldCompleteMenu.GetComponent<Canvas>().enabled = false;
 
 
 		//Do restart
@@ -97,9 +97,9 @@ public class RestartButtonScript : MonoBehaviour {
 			yield return null;
 		}
 
-		(GameManager.loadingScreenshot.GetComponent<Canvas>()).enabled = false;
+		GameManager.loadingScreenshot.GetComponent<Canvas>().enabled = false;
 
-		GameManager.gameIsPaused = (false);
+		GameManager.gameIsPaused = false;
 		BoardManager.swipeEnable = true;
 
 		//Play sound

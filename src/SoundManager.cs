@@ -55,7 +55,7 @@ public class SoundManager : MonoBehaviour {
 			}
 		}
 
-		if ((Application.loadedLevelName == "GameScene")) {
+		if (Application.loadedLevelName == "GameScene") {
 			// Effect clips are loaded whatever the sound setting, so CheckSoundEnable can turn
 			// effects on later in the scene.
 			swipeSoundsArray = Resources.LoadAll<AudioClip> ("Sound/Swipe");
@@ -76,7 +76,7 @@ public class SoundManager : MonoBehaviour {
 			} else if (int.Parse (GameManager.levelNumber) >= BoardManager.firstSandLevel) {
 				soundRecoil = Resources.Load<AudioClip> ("Sound/Level/RecoilSand");
 			}
-		} else if ((Application.loadedLevelName == "ComicsScene")) {
+		} else if (Application.loadedLevelName == "ComicsScene") {
 			comicsFrame = Resources.Load<AudioClip> ("Sound/ComicsFrame");
 		}
 		if (soundIsEnable == 1) {
