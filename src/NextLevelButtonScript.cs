@@ -11,10 +11,10 @@ public class NextLevelButtonScript : MonoBehaviour {
     /// <summary>
     /// Comic levels. Each comic plays only while its "comicsNshown" key is absent.
     /// </summary>
-    int comics2Level = GameManager.comics2Level;
-    int comics3Level = GameManager.comics3Level;
-    int comics4Level = GameManager.comics4Level;
-    int comics5Level = GameManager.comics5Level;
+    int comics2Level = 8;
+    int comics3Level = 31;
+    int comics4Level = 66;
+    int comics5Level = 101;
 
     public void LoadNextLevel ()
     {
